@@ -1,0 +1,7 @@
+namespace EvtaRix.objekt
+{
+	/// <summary>
+	/// Muutus
+	/// </summary>
+	public delegate void EnterKlikkidaSündmus(object sender);
+}

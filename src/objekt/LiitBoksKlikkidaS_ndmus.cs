@@ -1,0 +1,9 @@
+using System;
+
+namespace EvtaRix.objekt
+{
+	/// <summary>
+	/// Muutus
+	/// </summary>
+	public delegate void LiitBoksKlikkidaSündmus(String strVäärtus);
+}

@@ -1,0 +1,9 @@
+using System.Drawing;
+
+namespace EvtaRix.objekt
+{
+	/// <summary>
+	/// Muutus
+	/// </summary>
+	public delegate void MuutusVärvSündmus(Color cl);
+}
