@@ -108,11 +108,6 @@ namespace EvtaRix
             m_cParemPaneel.Dock = DockStyle.Right;
             m_cAlaPaneel.Dock = DockStyle.Bottom;
             m_cOlekuriba.Dock = DockStyle.Bottom;
-            m_cÜlaPaneel.Join(m_cVormingRiba);
-            m_cÜlaPaneel.Join(m_cValemJoonisRiba);
-            m_cÜlaPaneel.Join(m_cLisaRiba);
-            m_cÜlaPaneel.Join(m_cStandardRiba);
-            m_cÜlaPaneel.Join(m_cMenüüriba);
             //
             // Raam
             //
@@ -153,11 +148,18 @@ namespace EvtaRix
             // ToolStripValemJoonisRiba
             //
             AsuataValemJoonisRiba();
+            // Mono sizes a strip when it joins the panel and lays the strips out in the order they
+            // joined, so the strips join once they are filled, the menu bar first.
+            m_cÜlaPaneel.Join(m_cMenüüriba);
+            m_cÜlaPaneel.Join(m_cStandardRiba);
+            m_cÜlaPaneel.Join(m_cLisaRiba);
+            m_cÜlaPaneel.Join(m_cValemJoonisRiba);
+            m_cÜlaPaneel.Join(m_cVormingRiba);
             m_nPrindiLeht = 0;
             m_nMaksPrindiLeht = 0;
             SätiRibadMenüü();
             g_pfc = new System.Drawing.Text.PrivateFontCollection();
-            string strFailinimi = Directory.GetCurrentDirectory() + "\\fondid\\Mathematical Pi 4.ttf";
+            string strFailinimi = Path.Combine(Directory.GetCurrentDirectory(), "fondid", "Mathematical Pi 4.ttf");
             g_pfc.AddFontFile(strFailinimi);
             //
             // Sündmused
@@ -3944,7 +3946,7 @@ namespace EvtaRix
                 // Menüüriba
                 //
                 m_cMenüüriba.Items["FAIL"].Enabled = true;
-                m_cMenüüriba.Items["REDIGEERi"].Enabled = true;
+                m_cMenüüriba.Items["REDIGEERI"].Enabled = true;
                 m_cMenüüriba.Items["VORMINDA"].Enabled = true;
                 m_cMenüüriba.Items["VAADE"].Enabled = true;
                 m_cMenüüriba.Items["LISA"].Enabled = true;

@@ -5,11 +5,6 @@ using System.Drawing.Imaging;
 using System.Windows.Forms;
 
 
-using EvtaRix.Objektid;
-using EvtaRix.dokument.toimingud;
-using EvtaRix.dokument.toimingud.teisenda;
-using EvtaRix.dokument.toimingud.mYl;
-using EvtaRix.dokument.toimingud.muuda;
 using EvtaRix.dokument.element;
 
 namespace EvtaRix.dokument

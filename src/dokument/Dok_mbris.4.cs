@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using EvtaRix.dialoog;
-using EvtaRix.ehitaja;
 
 using EvtaRix.dokument.element;
 using EvtaRix.boks.tekst;
@@ -26,7 +25,7 @@ namespace EvtaRix.dokument
 		/// <param name="bBlokeeriKursor">Kui on tõene, ei seata Shift-kursorit võrdseks kursoriga (Ctrl-vajutused jmt)</param>
 		/// <param name="bShiftSees">Kui on tõene, siis käituda nii, nagu oleks nupud Shift sees (osutatud liikumiste korral)</param>
 		/// <param name="bMuudetud">Kui on tõene, ongi tekst muudetud ehk killast välja tulnud.</param>
-		public void Värskenda(bool bNäitaKursor, bool bSätiKerimisribad, bool bBlokeeriKursor, bool bShiftSees, bool bMuudetud)
+		public void Värskenda(bool bNäitaKursor, bool bSätiKerimisribad = false, bool bBlokeeriKursor = false, bool bShiftSees = false, bool bMuudetud = false)
 		{
 			// Unless Shift is held or blocked, every refresh collapses the selection onto the
 			// caret. Callers that extend a selection must pass bShiftSees or bBlokeeriKursor.

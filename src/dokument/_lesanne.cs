@@ -42,7 +42,7 @@ namespace EvtaRix.dokument
         private void Küljenda()
         {
             Size cSuurus = ClientSize;
-            m_cÜmbris.SetBounds(0, 0, cSuurus.Width, cSuurus.Height);
+            m_cÜmbris?.SetBounds(0, 0, cSuurus.Width, cSuurus.Height);
         }
 
         private void Ülesanne_FormClosing(object sender, FormClosingEventArgs e)

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using EvtaRix.add;
 using EvtaRix.objekt;
 
 namespace EvtaRix.boks.graafika

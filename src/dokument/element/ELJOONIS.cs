@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 using EvtaRix.boks.graafika;
-using EvtaRix.boks.perioodsüsteem;
 using EvtaRix.dokument.element;
-using EvtaRix.andmebaas;
 using EvtaRix.objekt;
 
 namespace EvtaRix.dokument.element

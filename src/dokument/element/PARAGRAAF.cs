@@ -56,7 +56,7 @@ namespace EvtaRix.dokument.element
         }
 
         // Reastamine rida-realt
-        public void ReastaRead(System.Collections.Generic.List<RIDA> arrRIDA, int nLaius, int nSuum, List<PARAGRAAF> arrPARAGRAAF, TBLAHTER TabelLahter)
+        public void ReastaRead(System.Collections.Generic.List<RIDA> arrRIDA, int nLaius, int nSuum, List<PARAGRAAF> arrPARAGRAAF, TBLAHTER TabelLahter = null)
         {
             int i;
             int nIndeks;
