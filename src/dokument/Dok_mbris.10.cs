@@ -5,10 +5,6 @@ namespace EvtaRix.dokument
 {
 	public partial class DokÜmbris: Control
 	{
-		public void HiirAlla(MouseEventArgs e) { throw new NotImplementedException("issue 5"); }
-		public void HiirLiiguta(MouseEventArgs e) { throw new NotImplementedException("issue 5"); }
-		public void HiirÜles(MouseEventArgs e) { throw new NotImplementedException("issue 5"); }
-		public void HiirTopeltAlla(MouseEventArgs e) { throw new NotImplementedException("issue 5"); }
 		public void LisaPilt() { throw new NotImplementedException("issue 4"); }
 		public void LisaTabel(int nVeerud, int nRead) { throw new NotImplementedException("issue 6"); }
 		public void LisaVeerg() { throw new NotImplementedException("issue 6"); }

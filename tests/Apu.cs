@@ -1,0 +1,103 @@
+using System;
+using System.Reflection;
+using System.Text;
+using System.Windows.Forms;
+using EvtaRix.dokument;
+using EvtaRix.dokument.element;
+using Xunit;
+
+// Forms share one display and message queue, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace EvtaRix.Tests
+{
+    /// <summary>
+    /// Drives the program the way a user does: Raam started as Programm starts it, menu items
+    /// clicked, keys and mouse events handed to the controls that handle them.
+    /// </summary>
+    static class Apu
+    {
+        public static Raam AlustaRaam()
+        {
+            Raam cRaam = new Raam();
+            cRaam.SetBounds(100, 100, 1400, 900);
+            cRaam.Show();
+            Application.DoEvents();
+            return cRaam;
+        }
+
+        public static ToolStripMenuItem Menüü(Raam cRaam, string strMenüü, int nIndeks)
+        {
+            ToolStripMenuItem cMenüü = (ToolStripMenuItem)cRaam.MainMenuStrip.Items[strMenüü];
+            // The items are enabled the way Raam does it when a menu opens.
+            Kutsu(cRaam, "M_cMenüüriba_MenuActivate", null, null, EventArgs.Empty);
+            return (ToolStripMenuItem)cMenüü.DropDownItems[nIndeks];
+        }
+
+        public static DokÜmbris Uus(Raam cRaam)
+        {
+            int nAknaid = cRaam.MdiChildren.Length;
+            Menüü(cRaam, "FAIL", 0).PerformClick();
+            Assert.Equal(nAknaid + 1, cRaam.MdiChildren.Length);
+            // Xvfb has no window manager to activate the new window, so the test does it.
+            for (int i = 0; i < 5; i++)
+                Application.DoEvents();
+            cRaam.MdiChildren[nAknaid].Activate();
+            Application.DoEvents();
+            return ((Ülesanne)cRaam.ActiveMdiChild).m_cÜmbris;
+        }
+
+        public static void Kirjuta(Control c, string s)
+        {
+            foreach (char ch in s)
+            {
+                if (ch == '\n')
+                    Klahv(c, Keys.Enter);
+                else
+                    Kutsu(c, "OnKeyPress", typeof(Control), new KeyPressEventArgs(ch));
+            }
+        }
+
+        /// <summary>
+        /// Runs the message loop for a while, as the program's timers need.
+        /// </summary>
+        public static void Oota(int nMillisekundit)
+        {
+            DateTime dtLõpp = DateTime.Now.AddMilliseconds(nMillisekundit);
+            while (DateTime.Now < dtLõpp)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+        }
+
+        public static void Klahv(Control c, Keys k)
+        {
+            Kutsu(c, "OnKeyDown", typeof(Control), new KeyEventArgs(k));
+        }
+
+        public static void Hiir(Control c, string strSündmus, int x, int y, int nKlikke = 1)
+        {
+            Kutsu(c, strSündmus, typeof(Control), new MouseEventArgs(MouseButtons.Left, nKlikke, x, y, 0));
+        }
+
+        public static object Kutsu(object o, string strMeetod, Type t, params object[] arrArgs)
+        {
+            MethodInfo m = (t ?? o.GetType()).GetMethod(strMeetod, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
+            return m.Invoke(o, arrArgs);
+        }
+
+        /// <summary>
+        /// The document's text: each sign as itself, a tab as \t, a paragraph end as \n and any
+        /// other element as its type name in brackets.
+        /// </summary>
+        public static string Tekst(DokÜmbris d)
+        {
+            StringBuilder sb = new StringBuilder();
+            foreach (PARAGRAAF p in d.m_arrPARAGRAAF)
+                foreach (ELEMENT e in p.m_arrELEMENT)
+                    sb.Append(e is ELMÄRK ? (e as ELMÄRK).m_sMärk.ToString() : e is ELENTER ? "\n" : e is ELTAB ? "\t" : "[" + e.GetType().Name + "]");
+            return sb.ToString();
+        }
+    }
+}
