@@ -29,7 +29,8 @@ namespace EvtaRix.Tests
         public static ToolStripMenuItem Menüü(Raam cRaam, string strMenüü, int nIndeks)
         {
             ToolStripMenuItem cMenüü = (ToolStripMenuItem)cRaam.MainMenuStrip.Items[strMenüü];
-            // The items are enabled the way Raam does it when a menu opens.
+            // The menu bar is opened afresh, as a click on it does.
+            Kutsu(cRaam, "M_cMenüüriba_MenuDeactivate", null, null, EventArgs.Empty);
             Kutsu(cRaam, "M_cMenüüriba_MenuActivate", null, null, EventArgs.Empty);
             return (ToolStripMenuItem)cMenüü.DropDownItems[nIndeks];
         }
@@ -45,6 +46,43 @@ namespace EvtaRix.Tests
             cRaam.MdiChildren[nAknaid].Activate();
             Application.DoEvents();
             return ((Ülesanne)cRaam.ActiveMdiChild).m_cÜmbris;
+        }
+
+        /// <summary>
+        /// Fills the next modal dialog of type T once it shows: täida runs inside the dialog's
+        /// own message loop, as a user's input would.
+        /// </summary>
+        public static void Dialoogis<T>(Action<T> täida) where T : Form
+        {
+            EventHandler h = null;
+            h = delegate
+            {
+                foreach (Form f in Application.OpenForms)
+                {
+                    if (f is T && f.Visible)
+                    {
+                        Application.Idle -= h;
+                        täida((T)f);
+                        return;
+                    }
+                }
+            };
+            Application.Idle += h;
+        }
+
+        /// <summary>
+        /// Saves the document with Fail → Salvesta under a new temporary name and opens that file
+        /// in a new window, as Fail → Ava does.
+        /// </summary>
+        public static DokÜmbris SalvestaJaAva(Raam cRaam, DokÜmbris d)
+        {
+            string strFail = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".mfu");
+            d.m_strFailinimi = strFail;
+            Menüü(cRaam, "FAIL", 3).PerformClick();
+            DokÜmbris d2 = Uus(cRaam);
+            d2.AvaFail(strFail);
+            System.IO.File.Delete(strFail);
+            return d2;
         }
 
         public static void Kirjuta(Control c, string s)

@@ -5,7 +5,6 @@ namespace EvtaRix.dokument
 {
 	public partial class DokÜmbris: Control
 	{
-		public void LisaPilt() { throw new NotImplementedException("issue 4"); }
 		public void LisaTabel(int nVeerud, int nRead) { throw new NotImplementedException("issue 6"); }
 		public void LisaVeerg() { throw new NotImplementedException("issue 6"); }
 		public void LisaRida() { throw new NotImplementedException("issue 6"); }

@@ -752,10 +752,8 @@ namespace EvtaRix.dokument
 			}
 			else
 			{
-				// The title is the part after the last backslash, or the whole name if it has
-				// none.
-				int n = m_strFailinimi.LastIndexOf('\\');
-				m_cÜlesanne.Text = m_strFailinimi.Substring(n+1);
+				// The title is the file's name without its folder.
+				m_cÜlesanne.Text = Path.GetFileName(m_strFailinimi);
 			}
 		}
 
