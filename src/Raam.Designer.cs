@@ -3167,7 +3167,10 @@ namespace EvtaRix
             {
                 if (this.ActiveMdiChild.GetType() == typeof(Ülesanne))
                 {
-                    (this.ActiveMdiChild as Ülesanne).m_cÜmbris.LisaTabel(3,3);
+                    LisaTabel cDialoog = new LisaTabel();
+                    if (cDialoog.ShowDialog() == DialogResult.OK)
+                        (this.ActiveMdiChild as Ülesanne).m_cÜmbris.LisaTabel(cDialoog.Veerge, cDialoog.Ridu);
+                    cDialoog.Dispose();
                 }
             }
         }

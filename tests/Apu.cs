@@ -17,6 +17,37 @@ namespace EvtaRix.Tests
     /// </summary>
     static class Apu
     {
+        /// <summary>
+        /// The texts of the message boxes the program showed; each is read and closed once it
+        /// shows, as a user would.
+        /// </summary>
+        public static readonly System.Collections.Generic.List<string> Teated = new System.Collections.Generic.List<string>();
+
+        static Apu()
+        {
+            Application.Idle += delegate
+            {
+                foreach (Form f in Application.OpenForms)
+                {
+                    if (f.GetType().Name == "MessageBoxForm" && f.Visible)
+                    {
+                        Teated.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
+                        f.Close();
+                        return;
+                    }
+                }
+            };
+        }
+
+        public static T Juhtija<T>(Control c, string strNimi) where T : Control
+        {
+            return (T)c.Controls.Find(strNimi, true)[0];
+        }
+
+        public static void Vajuta(Control c, string strNupp)
+        {
+            Juhtija<Button>(c, strNupp).PerformClick();
+        }
         public static Raam AlustaRaam()
         {
             Raam cRaam = new Raam();

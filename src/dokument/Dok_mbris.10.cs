@@ -5,20 +5,6 @@ namespace EvtaRix.dokument
 {
 	public partial class DokÜmbris: Control
 	{
-		public void LisaTabel(int nVeerud, int nRead) { throw new NotImplementedException("issue 6"); }
-		public void LisaVeerg() { throw new NotImplementedException("issue 6"); }
-		public void LisaRida() { throw new NotImplementedException("issue 6"); }
-		public void LisaUusRida() { throw new NotImplementedException("issue 6"); }
-		public void KustutaVeerg() { throw new NotImplementedException("issue 6"); }
-		public void KustutaRida() { throw new NotImplementedException("issue 6"); }
-		public void RehkendaValem() { throw new NotImplementedException("issue 6"); }
-		public void PaigutusSuurusDialoog() { throw new NotImplementedException("issue 6"); }
-		public void PaigutusÜksus2Dialoog() { throw new NotImplementedException("issue 6"); }
-		public void ServTäidisDialoog() { throw new NotImplementedException("issue 6"); }
-		public void KujundOmadusedDialoog() { throw new NotImplementedException("issue 6"); }
-		public void HorisontaalJoondusDialoog() { throw new NotImplementedException("issue 6"); }
-		public void MuudaTekstDialoog() { throw new NotImplementedException("issue 6"); }
-		public void AutosuurusÜksusDialoog() { throw new NotImplementedException("issue 6"); }
 	}
 
 	public class PRINT

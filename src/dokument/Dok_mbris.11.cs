@@ -29,18 +29,9 @@ namespace EvtaRix.dokument
 				return;
 			}
 
-			foreach (ELEMENT cElement in m_arrKOIKELEMENDID)
+			if (TooTabelPunktist(e.Location, ref m_LohiTabel, ref m_nLohiVeerg))
 			{
-				// Nested tables come after their table in the list, so the innermost one wins.
-				if (cElement.GetType() == typeof(ELTABEL) && cElement.m_rAsukoht.Contains(e.Location) &&
-					(cElement as ELTABEL).TooLohiVeerg(ref m_nLohiVeerg, e.X - cElement.m_rAsukoht.Left, m_nSuum))
-				{
-					m_bLohistaTabel = true;
-					m_LohiTabel = cElement;
-				}
-			}
-			if (m_bLohistaTabel)
-			{
+				m_bLohistaTabel = true;
 				m_nXalgul = e.X;
 				return;
 			}
