@@ -52,6 +52,14 @@ namespace EvtaRix
         {
             InitializeComponent();
         }
+        /// <summary>
+        /// Mono hands every character typed in a document on to the menu's mnemonics; as on
+        /// Windows, they only take it with Alt held.
+        /// </summary>
+        protected override bool ProcessMnemonic(char charCode)
+        {
+            return (ModifierKeys & Keys.Alt) == Keys.Alt && base.ProcessMnemonic(charCode);
+        }
         private void Raam_Load(object sender, EventArgs e)
         {
             //
@@ -837,8 +845,12 @@ namespace EvtaRix
                     //
                     // Prinditav ala
                     //
-                    float fLaius = e.PageSettings.PrintableArea.Width;
-                    float fKõrgus = e.PageSettings.PrintableArea.Height;
+                    RectangleF rAla = e.PageSettings.PrintableArea;
+                    // Mono leaves the printable area empty; the whole page is then the area.
+                    if (rAla.IsEmpty)
+                        rAla = e.PageBounds;
+                    float fLaius = rAla.Width;
+                    float fKõrgus = rAla.Height;
                     fLaius = fLaius * e.Graphics.DpiX / cEkraan.DpiX;
                     fKõrgus = fKõrgus * e.Graphics.DpiY / cEkraan.DpiY;
                     fLaius -= cPrindiVeerised.Left + cPrindiVeerised.Right + 10f * e.PageSettings.HardMarginX;

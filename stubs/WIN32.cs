@@ -142,15 +142,67 @@ namespace EvtaRix
 
         /// <summary>
         /// A Graphics on hDC's surface with the DC's clip (device coordinates) and window origin.
+        /// A printer's Graphics.FromHdc gives back the Graphics that GetHdc holds: it is let go
+        /// while drawing, its state restored afterwards, and it is left for its owner to free.
         /// </summary>
-        private static Graphics Lõuend(IntPtr hDC, DC dc)
+        private sealed class LÕUEND : IDisposable
         {
-            Graphics g = Graphics.FromHdc(hDC);
-            if (dc.rLõige != null)
-                g.Clip = dc.rLõige;
-            g.TranslateTransform(-dc.ptAlgus.X, -dc.ptAlgus.Y);
-            return g;
+            public readonly Graphics g;
+            private readonly IntPtr hDC;
+            public readonly bool bSama;
+            private readonly GraphicsState cOlek;
+
+            public LÕUEND(IntPtr hDC, DC dc)
+            {
+                this.hDC = hDC;
+                g = Graphics.FromHdc(hDC);
+                bSama = (IntPtr)g_fiNatiivne.GetValue(g) == hDC;
+                if (bSama)
+                {
+                    GC.SuppressFinalize(g);
+                    GdipReleaseDC(hDC, hDC);
+                }
+                cOlek = g.Save();
+                // GDI draws in device pixels, a printer's too.
+                g.PageUnit = GraphicsUnit.Pixel;
+                if (dc.rLõige != null)
+                    g.Clip = dc.rLõige;
+                g.TranslateTransform(-dc.ptAlgus.X, -dc.ptAlgus.Y);
+            }
+
+            /// <summary>
+            /// A printer's Graphics (libgdiplus on PostScript) places and sizes DrawString's text
+            /// in points whatever the page unit, so there the text is drawn as a path.
+            /// </summary>
+            public void Kirjuta(string s, Font f, Brush b, int nX, int nY)
+            {
+                if (!bSama)
+                {
+                    g.DrawString(s, f, b, nX, nY, g_Formaat);
+                    return;
+                }
+                using (GraphicsPath gp = new GraphicsPath())
+                {
+                    gp.AddString(s, f.FontFamily, (int)f.Style, f.Size, new Point(nX, nY), g_Formaat);
+                    g.FillPath(b, gp);
+                }
+            }
+
+            public void Dispose()
+            {
+                g.Restore(cOlek);
+                if (bSama)
+                {
+                    IntPtr h;
+                    GdipGetDC(hDC, out h);
+                }
+                else
+                    g.Dispose();
+            }
         }
+
+        private static readonly System.Reflection.FieldInfo g_fiNatiivne =
+            typeof(Graphics).GetField("nativeObject", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
 
         private static Color Värv(long nColorRef)
         {
@@ -282,7 +334,10 @@ namespace EvtaRix
             Font f;
             if (!g_FONDID.TryGetValue(strVõti, out f))
             {
-                f = new Font(sbNimi.ToString(), fSuurus, (FontStyle)nStiil, (GraphicsUnit)nÜhik);
+                // A GDI font is as many device pixels high as it is on the screen, whatever the
+                // device: it is kept in pixels.
+                using (Font fAlgne = new Font(sbNimi.ToString(), fSuurus, (FontStyle)nStiil, (GraphicsUnit)nÜhik))
+                    f = new Font(fAlgne.FontFamily, fAlgne.SizeInPoints * g_Mõõtja.DpiY / 72f, fAlgne.Style, GraphicsUnit.Pixel);
                 g_FONDID[strVõti] = f;
             }
             return f;
@@ -349,8 +404,8 @@ namespace EvtaRix
         public static bool LineTo(IntPtr hDC, int nX, int nY)
         {
             DC dc = Tila(hDC);
-            using (Graphics g = Lõuend(hDC, dc))
-                g.DrawLine(dc.pPen, dc.ptJooksev, new Point(nX, nY));
+            using (LÕUEND l = new LÕUEND(hDC, dc))
+                l.g.DrawLine(dc.pPen, dc.ptJooksev, new Point(nX, nY));
             dc.ptJooksev = new Point(nX, nY);
             return true;
         }
@@ -358,12 +413,12 @@ namespace EvtaRix
         public static bool Rectangle(IntPtr hDC, int nVasak, int nÜlemine, int nParem, int nAlumine)
         {
             DC dc = Tila(hDC);
-            using (Graphics g = Lõuend(hDC, dc))
+            using (LÕUEND l = new LÕUEND(hDC, dc))
             {
                 if (dc.pHari.clVärv.HasValue)
                     using (Brush b = new SolidBrush(dc.pHari.clVärv.Value))
-                        g.FillRectangle(b, nVasak, nÜlemine, nParem - nVasak, nAlumine - nÜlemine);
-                g.DrawRectangle(dc.pPen, nVasak, nÜlemine, nParem - nVasak - 1, nAlumine - nÜlemine - 1);
+                        l.g.FillRectangle(b, nVasak, nÜlemine, nParem - nVasak, nAlumine - nÜlemine);
+                l.g.DrawRectangle(dc.pPen, nVasak, nÜlemine, nParem - nVasak - 1, nAlumine - nÜlemine - 1);
             }
             return true;
         }
@@ -371,13 +426,13 @@ namespace EvtaRix
         public static bool Ellipse(IntPtr hDC, int nVasak, int nÜlemine, int nParem, int nAlumine)
         {
             DC dc = Tila(hDC);
-            using (Graphics g = Lõuend(hDC, dc))
+            using (LÕUEND l = new LÕUEND(hDC, dc))
             {
-                g.SmoothingMode = SmoothingMode.AntiAlias;
+                l.g.SmoothingMode = SmoothingMode.AntiAlias;
                 if (dc.pHari.clVärv.HasValue)
                     using (Brush b = new SolidBrush(dc.pHari.clVärv.Value))
-                        g.FillEllipse(b, nVasak, nÜlemine, nParem - nVasak, nAlumine - nÜlemine);
-                g.DrawEllipse(dc.pPen, nVasak, nÜlemine, nParem - nVasak - 1, nAlumine - nÜlemine - 1);
+                        l.g.FillEllipse(b, nVasak, nÜlemine, nParem - nVasak, nAlumine - nÜlemine);
+                l.g.DrawEllipse(dc.pPen, nVasak, nÜlemine, nParem - nVasak - 1, nAlumine - nÜlemine - 1);
             }
             return true;
         }
@@ -388,12 +443,12 @@ namespace EvtaRix
             Point[] pts = new Point[nArv];
             for (int i = 0; i < nArv; i++)
                 pts[i] = new Point(arrPunktid[i].X, arrPunktid[i].Y);
-            using (Graphics g = Lõuend(hDC, dc))
+            using (LÕUEND l = new LÕUEND(hDC, dc))
             {
                 if (dc.pHari.clVärv.HasValue)
                     using (Brush b = new SolidBrush(dc.pHari.clVärv.Value))
-                        g.FillPolygon(b, pts);
-                g.DrawPolygon(dc.pPen, pts);
+                        l.g.FillPolygon(b, pts);
+                l.g.DrawPolygon(dc.pPen, pts);
             }
             return true;
         }
@@ -403,9 +458,9 @@ namespace EvtaRix
             DC dc = Tila(hDC);
             HARI hari = (HARI)g_OBJEKTID[hHari];
             if (hari.clVärv.HasValue)
-                using (Graphics g = Lõuend(hDC, dc))
+                using (LÕUEND l = new LÕUEND(hDC, dc))
                 using (Brush b = new SolidBrush(hari.clVärv.Value))
-                    g.FillRectangle(b, r.Left, r.Top, r.Width, r.Height);
+                    l.g.FillRectangle(b, r.Left, r.Top, r.Width, r.Height);
             return 1;
         }
 
@@ -415,9 +470,9 @@ namespace EvtaRix
             Color cl = dc.pHari.clVärv ?? Color.White;
             if (eOp == TernaryRasterOperations.PATINVERT)
                 cl = Color.FromArgb(128, 255 - cl.R, 255 - cl.G, 255 - cl.B);
-            using (Graphics g = Lõuend(hDC, dc))
+            using (LÕUEND l = new LÕUEND(hDC, dc))
             using (Brush b = new SolidBrush(cl))
-                g.FillRectangle(b, nX, nY, nLaius, nKõrgus);
+                l.g.FillRectangle(b, nX, nY, nLaius, nKõrgus);
             return true;
         }
 
@@ -427,8 +482,8 @@ namespace EvtaRix
             Bitmap bm = Tila(hAllikas).pBitmap;
             if (bm == null)
                 return false;
-            using (Graphics g = Lõuend(hDC, dc))
-                g.DrawImage(bm, new System.Drawing.Rectangle(nX, nY, nLaius, nKõrgus), new System.Drawing.Rectangle(nAX, nAY, nLaius, nKõrgus), GraphicsUnit.Pixel);
+            using (LÕUEND l = new LÕUEND(hDC, dc))
+                l.g.DrawImage(bm, new System.Drawing.Rectangle(nX, nY, nLaius, nKõrgus), new System.Drawing.Rectangle(nAX, nAY, nLaius, nKõrgus), GraphicsUnit.Pixel);
             return true;
         }
         #endregion
@@ -481,12 +536,12 @@ namespace EvtaRix
         {
             DC dc = Tila(hDC);
             s = s.Substring(0, nPikkus);
-            using (Graphics g = Lõuend(hDC, dc))
+            using (LÕUEND l = new LÕUEND(hDC, dc))
             {
                 if (dc.eTaust == BkMode.OPAQUE)
-                    g.FillRectangle(Brushes.White, new System.Drawing.Rectangle(new Point(nX, nY), Ulatus(dc.pFont, s)));
+                    l.g.FillRectangle(Brushes.White, new System.Drawing.Rectangle(new Point(nX, nY), Ulatus(dc.pFont, s)));
                 using (Brush b = new SolidBrush(Värv(dc.nTekstiVärv)))
-                    g.DrawString(s, dc.pFont, b, nX, nY, g_Formaat);
+                    l.Kirjuta(s, dc.pFont, b, nX, nY);
             }
             return true;
         }
@@ -499,13 +554,13 @@ namespace EvtaRix
         {
             DC dc = Tila(hDC);
             s = s.Substring(0, nPikkus);
-            using (Graphics g = Lõuend(hDC, dc))
+            using (LÕUEND l = new LÕUEND(hDC, dc))
             {
-                g.IntersectClip(new System.Drawing.Rectangle(r.Left, r.Top, r.Width, r.Height));
+                l.g.IntersectClip(new System.Drawing.Rectangle(r.Left, r.Top, r.Width, r.Height));
                 if (dc.eTaust == BkMode.OPAQUE)
-                    g.FillRectangle(Brushes.White, r.Left, r.Top, r.Width, r.Height);
+                    l.g.FillRectangle(Brushes.White, r.Left, r.Top, r.Width, r.Height);
                 using (Brush b = new SolidBrush(Värv(dc.nTekstiVärv)))
-                    g.DrawString(s, dc.pFont, b, r.Left, r.Top, g_Formaat);
+                    l.Kirjuta(s, dc.pFont, b, r.Left, r.Top);
             }
             return Ulatus(dc.pFont, s).Height;
         }
@@ -519,6 +574,8 @@ namespace EvtaRix
         [DllImport("gdiplus")] private static extern int GdipGetFontStyle(IntPtr font, out int style);
         [DllImport("gdiplus")] private static extern int GdipGetFontUnit(IntPtr font, out int unit);
         [DllImport("gdiplus")] private static extern int GdipDisposeImage(IntPtr image);
+        [DllImport("gdiplus")] private static extern int GdipGetDC(IntPtr graphics, out IntPtr hdc);
+        [DllImport("gdiplus")] private static extern int GdipReleaseDC(IntPtr graphics, IntPtr hdc);
         #endregion
     }
 }
