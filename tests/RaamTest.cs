@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
 using EvtaRix.dokument;
 using Xunit;
 
@@ -16,6 +19,36 @@ namespace EvtaRix.Tests
             Ülesanne cAken = Assert.IsType<Ülesanne>(cRaam.ActiveMdiChild);
             Assert.Same(cAken, d.FindForm());
             Assert.Equal("\n", Apu.Tekst(d));
+            cRaam.Dispose();
+        }
+
+        [Fact]
+        public void AbiMenüü()
+        {
+            Raam cRaam = Apu.AlustaRaam();
+            string strTekst = null;
+            Apu.Dialoogis<dialoog.Midagi>(f =>
+            {
+                strTekst = Apu.Juhtija<Label>(f, "Pealdis1").Text;
+                Apu.Vajuta(f, "NuppOK");
+            });
+            Apu.Menüü(cRaam, "ABI", 2).PerformClick();
+            Assert.StartsWith("EvtaRix", strTekst);
+
+            // Abi → Abi starts the browser with the help address; the stand-in records it.
+            string strKaust = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(strKaust);
+            string strStubs = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs"));
+            Environment.SetEnvironmentVariable("PATH", strStubs + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
+            string strVanaTmp = Environment.GetEnvironmentVariable("TMPDIR");
+            Environment.SetEnvironmentVariable("TMPDIR", strKaust);
+            Apu.Menüü(cRaam, "ABI", 0).PerformClick();
+            string strLogi = Path.Combine(strKaust, "iexplore.log");
+            for (int i = 0; i < 50 && !File.Exists(strLogi); i++)
+                Apu.Oota(100);
+            Environment.SetEnvironmentVariable("TMPDIR", strVanaTmp);
+            Assert.Equal("http://abi.example/help/mfulesanne", File.ReadAllText(strLogi).Trim());
+            Directory.Delete(strKaust, true);
             cRaam.Dispose();
         }
     }
