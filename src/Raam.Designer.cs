@@ -1218,7 +1218,7 @@ namespace EvtaRix
             {
                 if (this.ActiveMdiChild.GetType() == typeof(Ülesanne))
                 {
-                    (this.ActiveMdiChild as Ülesanne).m_cÜmbris.LisaKujund(ELKUJUND.KTÜÜP.Romb3);
+                    (this.ActiveMdiChild as Ülesanne).m_cÜmbris.LisaKujund(ELKUJUND.KTÜÜP.Romb1);
                 }
             }
         }
