@@ -49,9 +49,12 @@ namespace EvtaRix.Tests
             Apu.Teated.Clear();
             Apu.Dialoogis<dialoog.ElementFont>(f =>
             {
-                Apu.Juhtija<ComboBox>(f, "LiitSuurus").Text = "suur";
+                ComboBox cSuurus = Apu.Juhtija<ComboBox>(f, "LiitSuurus");
+                cSuurus.Text = "suur";
                 Apu.Vajuta(f, "NuppOK");
-                Apu.Juhtija<ComboBox>(f, "LiitSuurus").Text = "20";
+                // The size is picked from the list.
+                cSuurus.Focus();
+                cSuurus.SelectedItem = "20";
                 Apu.Juhtija<CheckBox>(f, "RuutAllakriipsutama").Checked = true;
                 Apu.Vajuta(f, "NuppOK");
             });
