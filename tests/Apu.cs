@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
@@ -64,6 +65,24 @@ namespace EvtaRix.Tests
             Kutsu(cRaam, "M_cMenüüriba_MenuDeactivate", null, null, EventArgs.Empty);
             Kutsu(cRaam, "M_cMenüüriba_MenuActivate", null, null, EventArgs.Empty);
             return (ToolStripMenuItem)cMenüü.DropDownItems[nIndeks];
+        }
+
+        /// <summary>
+        /// An item of the Töövahendid menu, which Raam fills for the selected element, by its text.
+        /// </summary>
+        public static void Tööriist(Raam cRaam, string strTekst)
+        {
+            Menüü(cRaam, "TÖÖVAHENDID", 0);
+            ToolStripMenuItem cMenüü = (ToolStripMenuItem)cRaam.MainMenuStrip.Items["TÖÖVAHENDID"];
+            cMenüü.DropDownItems.OfType<ToolStripMenuItem>().First(i => i.Text.Replace("&", "") == strTekst).PerformClick();
+        }
+
+        /// <summary>
+        /// The items of all tool bars.
+        /// </summary>
+        public static System.Collections.Generic.IEnumerable<ToolStripItem> Nupud(Raam cRaam)
+        {
+            return cRaam.Controls.OfType<ToolStripPanel>().SelectMany(p => p.Controls.OfType<ToolStrip>()).SelectMany(t => t.Items.OfType<ToolStripItem>());
         }
 
         public static DokÜmbris Uus(Raam cRaam)

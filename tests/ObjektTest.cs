@@ -13,12 +13,6 @@ namespace EvtaRix.Tests
     /// </summary>
     public class ObjektTest
     {
-        private static void Tööriist(Raam cRaam, string strTekst)
-        {
-            Apu.Menüü(cRaam, "TÖÖVAHENDID", 0);
-            ToolStripMenuItem cMenüü = (ToolStripMenuItem)cRaam.MainMenuStrip.Items["TÖÖVAHENDID"];
-            cMenüü.DropDownItems.OfType<ToolStripMenuItem>().First(i => i.Text.Replace("&", "") == strTekst).PerformClick();
-        }
 
         [Fact]
         public void RehkendaLisabSammudKuni14()
@@ -31,7 +25,7 @@ namespace EvtaRix.Tests
             ELVALEM cValem = (ELVALEM)d.m_arrPARAGRAAF[0].m_arrELEMENT[0];
             int nPlokk = cValem.m_cPlokk.Height;
 
-            Tööriist(cRaam, "Rehkenda");
+            Apu.Tööriist(cRaam, "Rehkenda");
 
             string s = string.Concat(cValem.m_arrELEMENT.Select(e => e is boks.valem.VELMÄRK ? ((boks.valem.VELMÄRK)e).m_sMärk.ToString() : e is boks.valem.VELENTER ? "|" : ""));
             Assert.StartsWith("2+3*4", s);
@@ -65,7 +59,7 @@ namespace EvtaRix.Tests
                 f.BoksY.Text = "40";
                 Apu.Vajuta(f, "NuppOK");
             });
-            Tööriist(cRaam, "Paigutus ja suurus...");
+            Apu.Tööriist(cRaam, "Paigutus ja suurus...");
             Assert.Contains("Täisarv reguleerib!", Apu.Teated);
             Assert.Equal(OBJEKT.MÄHKIMINE.Ette, cPilt.m_MÄHKIMINE);
             Assert.Equal(new Point(30, 40), new Point(cPilt.TooX(100), cPilt.TooY(100)));
@@ -78,7 +72,7 @@ namespace EvtaRix.Tests
                 f.BoksServPaksus.Text = (cPilt.m_SERV.TooÄär(100) + 3).ToString();
                 Apu.Vajuta(f, "OKNupp");
             });
-            Tööriist(cRaam, "Serv ja täidis...");
+            Apu.Tööriist(cRaam, "Serv ja täidis...");
             Assert.Equal(new Size(cEnne.Width + 6, cEnne.Height + 6), cPilt.TooSuurus(100));
             cRaam.Dispose();
         }
@@ -97,7 +91,7 @@ namespace EvtaRix.Tests
                 f.BoksLaius.Text = "120";
                 Apu.Vajuta(f, "NuppOK");
             });
-            Tööriist(cRaam, "Paigutus ja suurus...");
+            Apu.Tööriist(cRaam, "Paigutus ja suurus...");
             Assert.Equal(ELKUJUND.MÄHKIMINE.Ette, cKujund.m_MÄHKIMINE);
             Assert.Equal(120, cKujund.TooLaius(100));
 
@@ -108,7 +102,7 @@ namespace EvtaRix.Tests
                 f.BoksNurk.Text = "45";
                 Apu.Vajuta(f, "NuppOK");
             });
-            Tööriist(cRaam, "Omadused...");
+            Apu.Tööriist(cRaam, "Omadused...");
             Assert.Equal(7, cKujund.m_nPaksus);
             Assert.Equal(45f, cKujund.m_fNurk);
             cRaam.Dispose();
@@ -132,7 +126,7 @@ namespace EvtaRix.Tests
                 Apu.Juhtija<ComboBox>(f, "LiitJoondus").SelectedIndex = 1;
                 Apu.Vajuta(f, "NuppOK");
             });
-            Tööriist(cRaam, "Horisontaal joondus...");
+            Apu.Tööriist(cRaam, "Horisontaal joondus...");
             Assert.Equal(PPARAGRAAF.HoriJoondus.Keskel, cPealdis.m_arrPPARAGRAAF[0].m_Joondus);
 
             int nLaius = cPealdis.TooLaius(100);
@@ -142,12 +136,12 @@ namespace EvtaRix.Tests
                 Apu.Kirjuta(f.BoksTekst, "cdef");
                 Apu.Vajuta(f, "NuppOK");
             });
-            Tööriist(cRaam, "Muuda tekst...");
+            Apu.Tööriist(cRaam, "Muuda tekst...");
             Assert.Equal("abcdef", string.Concat(cPealdis.m_arrPPARAGRAAF[0].m_arrELEMENT.OfType<PELMÄRK>().Select(e => e.m_sMärk)));
             Assert.True(cPealdis.TooLaius(100) > nLaius);
 
             cPealdis.SätiLaius(300);
-            Tööriist(cRaam, "Autosuurus");
+            Apu.Tööriist(cRaam, "Autosuurus");
             Assert.True(cPealdis.TooLaius(100) < 300);
             cRaam.Dispose();
         }

@@ -62,15 +62,6 @@ namespace EvtaRix.Tests
             Apu.Hiir(v, "OnMouseUp", r.X + 1, r.Y + 2);
         }
 
-        /// <summary>
-        /// The Töövahendid items of a cell, by their text.
-        /// </summary>
-        private static void Tööriist(Raam cRaam, string strTekst)
-        {
-            Apu.Menüü(cRaam, "TÖÖVAHENDID", 0);
-            ToolStripMenuItem cMenüü = (ToolStripMenuItem)cRaam.MainMenuStrip.Items["TÖÖVAHENDID"];
-            cMenüü.DropDownItems.OfType<ToolStripMenuItem>().First(i => i.Text.Replace("&", "") == strTekst).PerformClick();
-        }
 
         [Fact]
         public void RidadeJaVeergudeKäsud()
@@ -86,28 +77,28 @@ namespace EvtaRix.Tests
             Apu.Kirjuta(d, "c");
 
             // The caret is in the cell "c", row 1 column 0.
-            Tööriist(cRaam, "Lisa rida");
+            Apu.Tööriist(cRaam, "Lisa rida");
             Assert.Equal(3, t.m_nRidu);
             Assert.Equal("c", Lahter(t, 2, 0));
             Assert.Equal("", Lahter(t, 1, 0));
 
             Klikk(d, t, 0, 1);
-            Tööriist(cRaam, "Lisa veerg");
+            Apu.Tööriist(cRaam, "Lisa veerg");
             Assert.Equal(3, t.m_nVeerge);
             Assert.Equal("a", Lahter(t, 0, 0));
             Assert.Equal("b", Lahter(t, 0, 2));
 
-            Tööriist(cRaam, "Lisa uus rida");
+            Apu.Tööriist(cRaam, "Lisa uus rida");
             Assert.Equal(4, t.m_nRidu);
             Assert.Equal("c", Lahter(t, 2, 0));
 
             Klikk(d, t, 0, 0);
-            Tööriist(cRaam, "Kustuta veerg");
+            Apu.Tööriist(cRaam, "Kustuta veerg");
             Assert.Equal(2, t.m_nVeerge);
             Assert.Equal("b", Lahter(t, 0, 1));
 
             Klikk(d, t, 2, 0);
-            Tööriist(cRaam, "Kustuta rida");
+            Apu.Tööriist(cRaam, "Kustuta rida");
             Assert.Equal(3, t.m_nRidu);
             Assert.Equal("", Lahter(t, 2, 0));
             Assert.True(d.OnTagasiVõtma());

@@ -17,17 +17,13 @@ namespace EvtaRix.Tests
     /// </summary>
     public class ToimetiTest
     {
-        private static IEnumerable<ToolStripItem> Nupud(Raam cRaam)
-        {
-            return cRaam.Controls.OfType<ToolStripPanel>().SelectMany(p => p.Controls.OfType<ToolStrip>()).SelectMany(t => t.Items.OfType<ToolStripItem>());
-        }
 
         /// <summary>
         /// An item of the Valemi element or Joonise element drop-down of the Valem ja joonis bar.
         /// </summary>
         private static void Element(Raam cRaam, string strNupp, string strElement)
         {
-            ToolStripDropDownButton cNupp = Nupud(cRaam).OfType<ToolStripDropDownButton>().First(b => b.Text == strNupp);
+            ToolStripDropDownButton cNupp = Apu.Nupud(cRaam).OfType<ToolStripDropDownButton>().First(b => b.Text == strNupp);
             Assert.True(cNupp.Enabled);
             cNupp.DropDownItems.OfType<ToolStripItem>().First(i => i.Text == strElement).PerformClick();
         }
@@ -125,7 +121,7 @@ namespace EvtaRix.Tests
         {
             Raam cRaam = Apu.AlustaRaam();
             DokÜmbris d = Apu.Uus(cRaam);
-            foreach (ToolStripItem cNupp in Nupud(cRaam).Where(i => i.ToolTipText != null && i.ToolTipText.StartsWith("Kujund ")).ToList())
+            foreach (ToolStripItem cNupp in Apu.Nupud(cRaam).Where(i => i.ToolTipText != null && i.ToolTipText.StartsWith("Kujund ")).ToList())
                 cNupp.PerformClick();
             List<ELKUJUND.KTÜÜP> arrTüübid = d.m_arrPARAGRAAF[0].m_arrELEMENT.OfType<ELKUJUND>().Select(k => k.m_TÜÜP).ToList();
             Assert.Equal(Enum.GetValues(typeof(ELKUJUND.KTÜÜP)).Cast<ELKUJUND.KTÜÜP>().OrderBy(t => t), arrTüübid.OrderBy(t => t));
@@ -138,7 +134,7 @@ namespace EvtaRix.Tests
                 Apu.Vajuta(f, "NuppOK");
             });
             Apu.Teated.Clear();
-            Nupud(cRaam).First(i => i.ToolTipText == "Kujundi lisamine").PerformClick();
+            Apu.Nupud(cRaam).First(i => i.ToolTipText == "Kujundi lisamine").PerformClick();
             Assert.Equal(new[] { "Kujund puudub!" }, Apu.Teated);
             Assert.Equal(ELKUJUND.KTÜÜP.Romb1, ((ELKUJUND)d.m_arrPARAGRAAF[0].m_arrELEMENT[0]).m_TÜÜP);
 

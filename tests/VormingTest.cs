@@ -18,8 +18,7 @@ namespace EvtaRix.Tests
 
         private static ToolStripItem Nupp(Raam cRaam, string strVihje)
         {
-            return cRaam.Controls.OfType<ToolStripPanel>().SelectMany(p => p.Controls.OfType<ToolStrip>())
-                .SelectMany(t => t.Items.OfType<ToolStripItem>()).First(i => i.ToolTipText == strVihje);
+            return Apu.Nupud(cRaam).First(i => i.ToolTipText == strVihje);
         }
 
         /// <summary>
