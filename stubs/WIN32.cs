@@ -6,7 +6,8 @@
 // get handles of this class's own. Fonts come from Font.ToHfont() and are read back through
 // libgdiplus; bitmaps come from Bitmap.GetHbitmap() and are read back with Image.FromHbitmap.
 // GDI's PATINVERT needs the destination's pixels, which System.Drawing can't read from a window:
-// it lays the inverse of the brush's colour over the area at half strength instead.
+// it lays the inverse of the brush's colour over the area at half strength instead. On a printer,
+// where libgdiplus sets DrawString's text in points, text is drawn as a path.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -149,7 +150,7 @@ namespace EvtaRix
         {
             public readonly Graphics g;
             private readonly IntPtr hDC;
-            public readonly bool bSama;
+            private readonly bool bSama;
             private readonly GraphicsState cOlek;
 
             public LÕUEND(IntPtr hDC, DC dc)
