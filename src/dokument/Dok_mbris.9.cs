@@ -102,9 +102,6 @@ namespace EvtaRix.dokument
 			ReastaElemendid();
 			Värskenda(true, true, false, false, true);
 			Focus();
-
-			if (FindForm() is Ülesanne)
-				(FindForm() as Ülesanne).m_cRaam.SätiRibadMenüü();
 		}
 
 		#endregion
