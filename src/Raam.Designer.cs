@@ -51,6 +51,9 @@ namespace EvtaRix
         public Raam()
         {
             InitializeComponent();
+            // Mono lays the tool bars out in rows only when they join the panel before the window
+            // exists; joined in Load, all but the first of a row fall back to (0,0).
+            Raam_Load(this, EventArgs.Empty);
         }
         /// <summary>
         /// Mono hands every character typed in a document on to the menu's mnemonics; as on
@@ -58,7 +61,12 @@ namespace EvtaRix
         /// </summary>
         protected override bool ProcessMnemonic(char charCode)
         {
-            return (ModifierKeys & Keys.Alt) == Keys.Alt && base.ProcessMnemonic(charCode);
+            if ((ModifierKeys & Keys.Alt) != Keys.Alt)
+                return false;
+            // Mono raises MenuActivate from the keyboard only for a menu that already holds items,
+            // and Töövahendid gets its items there.
+            M_cMenüüriba_MenuActivate(this, EventArgs.Empty);
+            return base.ProcessMnemonic(charCode);
         }
         private void Raam_Load(object sender, EventArgs e)
         {
@@ -113,6 +121,8 @@ namespace EvtaRix
             
             m_cVasakPaneel.Dock = DockStyle.Left;
             m_cÜlaPaneel.Dock = DockStyle.Top;
+            // Mono sizes an AutoSize panel as if its strips flowed, not by its rows.
+            m_cÜlaPaneel.AutoSize = false;
             m_cParemPaneel.Dock = DockStyle.Right;
             m_cAlaPaneel.Dock = DockStyle.Bottom;
             m_cOlekuriba.Dock = DockStyle.Bottom;
@@ -156,6 +166,10 @@ namespace EvtaRix
             // ToolStripValemJoonisRiba
             //
             AsuataValemJoonisRiba();
+            // Mono fills a row with the strips that fit its width, so each strip takes its width
+            // before it joins.
+            foreach (ToolStrip cRiba in new ToolStrip[] { m_cStandardRiba, m_cLisaRiba, m_cValemJoonisRiba, m_cVormingRiba })
+                cRiba.Size = cRiba.PreferredSize;
             // Mono sizes a strip when it joins the panel and lays the strips out in the order they
             // joined, so the strips join once they are filled, the menu bar first.
             m_cÜlaPaneel.Join(m_cMenüüriba);
@@ -1380,10 +1394,14 @@ namespace EvtaRix
         }
         private void M_cMenüüriba_MenuDeactivate(object Sender,EventArgs e)
         {
-            (m_cMenüüriba.Items["TÖÖVAHENDID"] as ToolStripMenuItem).DropDownItems.Clear();
+            // Mono deactivates a menu opened from the keyboard as soon as a drop-down of it shows.
+            if (!(m_cMenüüriba.Items["TÖÖVAHENDID"] as ToolStripMenuItem).DropDown.Visible)
+                (m_cMenüüriba.Items["TÖÖVAHENDID"] as ToolStripMenuItem).DropDownItems.Clear();
         }
         private void M_cMenüüriba_MenuActivate(object Sender,EventArgs e)
         {
+            // Opened from the keyboard, the menu is activated twice (ProcessMnemonic).
+            M_cMenüüriba_MenuDeactivate(Sender, e);
             //
             // Tööriistaribade märgid
             //
@@ -4108,7 +4126,6 @@ namespace EvtaRix
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "EvtaRix";
 
-            this.Load += new System.EventHandler(this.Raam_Load);
             this.MdiChildActivate += new System.EventHandler(this.Raam_MdiChildActivate);
             this.ResumeLayout(false);
         }

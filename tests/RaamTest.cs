@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using EvtaRix.dokument;
 using Xunit;
@@ -19,6 +20,32 @@ namespace EvtaRix.Tests
             Ülesanne cAken = Assert.IsType<Ülesanne>(cRaam.ActiveMdiChild);
             Assert.Same(cAken, d.FindForm());
             Assert.Equal("\n", Apu.Tekst(d));
+            cRaam.Dispose();
+        }
+
+        [Fact]
+        public void TööriistaribadEiKattu()
+        {
+            Raam cRaam = Apu.AlustaRaam();
+            ToolStripPanel cPaneel = cRaam.Controls.OfType<ToolStripPanel>().First(p => p.Dock == DockStyle.Top);
+            Action kontrolli = () =>
+            {
+                ToolStrip[] arrRibad = cPaneel.Controls.OfType<ToolStrip>().Where(t => t.Visible).ToArray();
+                foreach (ToolStrip t in arrRibad)
+                {
+                    Assert.True(cPaneel.ClientRectangle.Contains(t.Bounds), t.Bounds + " outside " + cPaneel.ClientRectangle);
+                    Assert.DoesNotContain(arrRibad, u => u != t && u.Bounds.IntersectsWith(t.Bounds));
+                }
+            };
+            Assert.Equal(5, cPaneel.Controls.OfType<ToolStrip>().Count(t => t.Visible));
+            kontrolli();
+
+            // Vaade → Tööriistaribad → Lisa hides that bar alone.
+            ToolStripMenuItem cRibad = Apu.Menüü(cRaam, "VAADE", 1);
+            cRibad.DropDownItems[2].PerformClick();
+            Application.DoEvents();
+            Assert.Equal(4, cPaneel.Controls.OfType<ToolStrip>().Count(t => t.Visible));
+            kontrolli();
             cRaam.Dispose();
         }
 
