@@ -135,6 +135,43 @@ namespace EvtaRix.Tests
             return d2;
         }
 
+        /// <summary>
+        /// Clicks the screen points one by one through the X server, as a user's mouse does, a
+        /// click each time the running message loop's timer ticks; then runs pärast.
+        /// </summary>
+        public static void Klikid(Func<System.Drawing.Point[]> punktid, Action pärast)
+        {
+            Timer cTaimer = new Timer { Interval = 300 };
+            System.Drawing.Point[] arrPunktid = null;
+            int n = 0;
+            cTaimer.Tick += delegate
+            {
+                arrPunktid = arrPunktid ?? punktid();
+                if (n == arrPunktid.Length)
+                {
+                    cTaimer.Dispose();
+                    pärast();
+                    return;
+                }
+                IntPtr pEkraan = XOpenDisplay(null);
+                XTestFakeMotionEvent(pEkraan, -1, arrPunktid[n].X, arrPunktid[n].Y, 0);
+                XTestFakeButtonEvent(pEkraan, 1, 1, 0);
+                XTestFakeButtonEvent(pEkraan, 1, 0, 0);
+                XCloseDisplay(pEkraan);
+                n++;
+            };
+            cTaimer.Start();
+        }
+
+        [System.Runtime.InteropServices.DllImport("libX11.so.6")]
+        private static extern IntPtr XOpenDisplay(string strNimi);
+        [System.Runtime.InteropServices.DllImport("libX11.so.6")]
+        private static extern int XCloseDisplay(IntPtr pEkraan);
+        [System.Runtime.InteropServices.DllImport("libXtst.so.6")]
+        private static extern int XTestFakeMotionEvent(IntPtr pEkraan, int nEkraan, int x, int y, ulong nViide);
+        [System.Runtime.InteropServices.DllImport("libXtst.so.6")]
+        private static extern int XTestFakeButtonEvent(IntPtr pEkraan, uint nNupp, int bAlla, ulong nViide);
+
         public static void Kirjuta(Control c, string s)
         {
             foreach (char ch in s)

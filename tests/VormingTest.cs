@@ -114,6 +114,28 @@ namespace EvtaRix.Tests
         }
 
         [Fact]
+        public void VärvValitakseHiiregaJaProgrammJätkab()
+        {
+            Raam cRaam = Apu.AlustaRaam();
+            DokÜmbris d = Valitud(cRaam, "ab");
+            Apu.Dialoogis<dialoog.ElementFont>(f =>
+            {
+                Control cBoks = Apu.Juhtija<Control>(f, "BoksKirjavärv");
+                // The field opens the picker under it; its third box in the first row is red;
+                // then the next click goes to the dialog, and OK.
+                Apu.Klikid(() => new[]
+                {
+                    cBoks.PointToScreen(new Point(cBoks.Width - 5, cBoks.Height / 2)),
+                    cBoks.PointToScreen(new Point(72, cBoks.Height + 16)),
+                    f.PointToScreen(new Point(f.ClientSize.Width / 2, 5)),
+                }, () => Apu.Vajuta(f, "NuppOK"));
+            });
+            Apu.Menüü(cRaam, "VORMINDA", 0).PerformClick();
+            Assert.Equal(Color.Red.ToArgb(), El(d, 0).m_KIRI.m_clKirjavärv.ToArgb());
+            cRaam.Dispose();
+        }
+
+        [Fact]
         public void SuumRibadJaSümbolid()
         {
             Raam cRaam = Apu.AlustaRaam();

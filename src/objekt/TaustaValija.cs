@@ -317,7 +317,7 @@ namespace EvtaRix.objekt
 					}
 				}
 			}
-			this.Parent.Dispose();
+			((ToolStripDropDown)this.Parent).Close();
 		}
 		private Rectangle m_rPuudubRuut;
 		private Rectangle m_rKasutajaRuut;

@@ -112,8 +112,7 @@ namespace EvtaRix.objekt
         }
 
         /// <summary>
-        /// Left click reports the row under the pointer and then disposes the parent, which closes
-        /// the host it sits in.
+        /// Left click reports the row under the pointer and then closes the drop-down it sits in.
         /// </summary>
         private void M_cLoendBoks_MouseDown(object sender, MouseEventArgs e)
         {
@@ -125,9 +124,8 @@ namespace EvtaRix.objekt
                 // Valime rea jaoks sobiva tegevuse
                 if (TäitaKlikkida != null) TäitaKlikkida(nIndeks);
 
-                // The parent is disposed after the event, so handlers still run while the list
-                // exists.
-                Parent.Dispose();
+                // The drop-down is closed after the event, so handlers still run while it is open.
+                ((ToolStripDropDown)Parent).Close();
             }
         }
 

@@ -367,9 +367,8 @@ namespace EvtaRix.objekt
                 }
             }
 
-            // The parent is disposed on every path, including Escape and a cancelled dialog, which
-            // closes the drop-down.
-            Parent.Dispose();
+            // The drop-down is closed on every path, including Escape and a cancelled dialog.
+            ((ToolStripDropDown)Parent).Close();
         }
     }
 }
