@@ -851,10 +851,10 @@ namespace EvtaRix
                     Graphics cEkraan = Graphics.FromImage(new Bitmap(1,1));
                     Margins cVeerised = e.PageSettings.Margins;
                     Margins cPrindiVeerised = new Margins();
-                    cPrindiVeerised.Top = (int)(cVeerised.Top * e.Graphics.DpiY / cEkraan.DpiY);
-                    cPrindiVeerised.Left = (int)(cVeerised.Left * e.Graphics.DpiX / cEkraan.DpiX);
-                    cPrindiVeerised.Bottom = (int)(cVeerised.Bottom * e.Graphics.DpiY / cEkraan.DpiY);
-                    cPrindiVeerised.Right = (int)(cVeerised.Right * e.Graphics.DpiX / cEkraan.DpiX);
+                    cPrindiVeerised.Top = (int)(cVeerised.Top * e.Graphics.DpiY / 100f);
+                    cPrindiVeerised.Left = (int)(cVeerised.Left * e.Graphics.DpiX / 100f);
+                    cPrindiVeerised.Bottom = (int)(cVeerised.Bottom * e.Graphics.DpiY / 100f);
+                    cPrindiVeerised.Right = (int)(cVeerised.Right * e.Graphics.DpiX / 100f);
                     int nSuum = (int)(e.Graphics.DpiX / cEkraan.DpiX * 100f);
                     //
                     // Prinditav ala
@@ -865,8 +865,8 @@ namespace EvtaRix
                         rAla = e.PageBounds;
                     float fLaius = rAla.Width;
                     float fKõrgus = rAla.Height;
-                    fLaius = fLaius * e.Graphics.DpiX / cEkraan.DpiX;
-                    fKõrgus = fKõrgus * e.Graphics.DpiY / cEkraan.DpiY;
+                    fLaius = fLaius * e.Graphics.DpiX / 100f;
+                    fKõrgus = fKõrgus * e.Graphics.DpiY / 100f;
                     fLaius -= cPrindiVeerised.Left + cPrindiVeerised.Right + 10f * e.PageSettings.HardMarginX;
                     fKõrgus -= cPrindiVeerised.Top + cPrindiVeerised.Bottom + 10f * e.PageSettings.HardMarginY;
                     PRINT cPrint = new PRINT();
@@ -1903,11 +1903,15 @@ namespace EvtaRix
         }
         private void CNuppPrindiEelvaade_Click(object Sender,EventArgs e)
         {
+            // Mono's preview keeps a controller that Fail → Prindi… left, and prints to it.
+            m_PrintDokument.PrintController = new StandardPrintController();
             m_PrintiEelvaadeDlg.Document = m_PrintDokument;
             m_PrintiEelvaadeDlg.ShowDialog();
         }
         private void CNuppPrindi_Click(object Sender,EventArgs e)
         {
+            // Mono's print dialog wraps the controller it finds, the preview's one too.
+            m_PrintDokument.PrintController = new StandardPrintController();
             m_PrintDlg.Document = m_PrintDokument;
             if (m_PrintDlg.ShowDialog() == DialogResult.OK)
             {
@@ -2872,11 +2876,15 @@ namespace EvtaRix
         }
         private void FailPrindiEelvaadeÜksus_Click(object Sender, EventArgs e)
         {
+            // Mono's preview keeps a controller that Fail → Prindi… left, and prints to it.
+            m_PrintDokument.PrintController = new StandardPrintController();
             m_PrintiEelvaadeDlg.Document = m_PrintDokument;
             m_PrintiEelvaadeDlg.ShowDialog();
         }
         private void FailPrindiÜksus_Click(object Sender, EventArgs e)
         {
+            // Mono's print dialog wraps the controller it finds, the preview's one too.
+            m_PrintDokument.PrintController = new StandardPrintController();
             m_PrintDlg.Document = m_PrintDokument;
             if (m_PrintDlg.ShowDialog() == DialogResult.OK)
             {
