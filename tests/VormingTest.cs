@@ -61,6 +61,14 @@ namespace EvtaRix.Tests
             Assert.Equal(new[] { "Täisarv reguleerib!" }, Apu.Teated);
             Assert.All(new[] { El(d, 0), El(d, 1) }, e => Assert.True(e.m_KIRI.m_nSuurus == 20 && e.m_KIRI.m_bAllakriipsutatud));
             Assert.True(El(d, 0).TooKõrgus(100) > nKõrgus);
+            // A typed size is taken by OK.
+            Apu.Dialoogis<dialoog.ElementFont>(f =>
+            {
+                Apu.Juhtija<ComboBox>(f, "LiitSuurus").Text = "22";
+                Apu.Vajuta(f, "NuppOK");
+            });
+            Apu.Menüü(cRaam, "VORMINDA", 0).PerformClick();
+            Assert.Equal(22, El(d, 0).m_KIRI.m_nSuurus);
 
             Apu.Dialoogis<dialoog.ElementParagraaf>(f =>
             {
@@ -71,13 +79,19 @@ namespace EvtaRix.Tests
             Assert.Equal(PARAGRAAF.HoriJoondus.Parem, d.m_arrPARAGRAAF[0].m_Joondus);
             Assert.True(El(d, 0).TooX(100) > 100);
 
+            // Two paragraphs numbered from 3, not continuing: the second one continues the first.
+            Apu.Klahv(d, Keys.End);
+            Apu.Kirjuta(d, "\ncd");
+            Apu.Klahv(d, Keys.Shift | Keys.Up);
             Apu.Dialoogis<dialoog.VormindaLoend>(f =>
             {
                 Apu.Juhtija<RadioButton>(f, "ValikNumber").Checked = true;
+                Apu.Juhtija<TextBox>(f, "BoksAlgusNumber").Text = "3";
+                Apu.Juhtija<CheckBox>(f, "RuutJätkaEelmisest").Checked = false;
                 Apu.Vajuta(f, "NuppOK");
             });
             Apu.Menüü(cRaam, "VORMINDA", 3).PerformClick();
-            Assert.IsType<LDNUMBER>(d.m_arrPARAGRAAF[0].m_LOEND);
+            Assert.Equal(new[] { 3, 4 }, d.m_arrPARAGRAAF.Take(2).Select(p => ((LDNUMBER)p.m_LOEND).m_nLoendiNumber));
 
             ((ToolStripMenuItem)Apu.Menüü(cRaam, "LISA", 9).DropDownItems[0]).PerformClick();
             Assert.IsType<LDTÄPP>(d.m_arrPARAGRAAF[0].m_LOEND);

@@ -46,12 +46,12 @@ namespace EvtaRix.dialoog
             else if(m_KIRI.m_bPaks && !m_KIRI.m_bKaldkiri)
             {
                 //Kui paks
-                LiitKirjalaad.SelectedIndex = 2;
+                LiitKirjalaad.SelectedIndex = 1;
             }
             else if(!m_KIRI.m_bPaks && m_KIRI.m_bKaldkiri)
             {
                 //Kui kaldu
-                LiitKirjalaad.SelectedIndex = 1;
+                LiitKirjalaad.SelectedIndex = 2;
             }
             else if(!m_KIRI.m_bPaks && !m_KIRI.m_bKaldkiri)
             {
@@ -245,6 +245,11 @@ namespace EvtaRix.dialoog
                 LiitKirjalaad.Focus();
                 return;
             }
+
+            // OK takes what the boxes show, also a name or size typed without Enter.
+            LiitKirjatüüp_LiitBoksKlikkida(LiitKirjatüüp.Text);
+            LiitKirjalaad_LiitBoksKlikkida(LiitKirjalaad.Text);
+            LiitSuurus_LiitBoksKlikkida(LiitSuurus.Text);
 
             //OK
             this.DialogResult = DialogResult.OK;

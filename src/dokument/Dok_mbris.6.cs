@@ -470,6 +470,7 @@ namespace EvtaRix.dokument
     private void VormindaParagraaf(VORMPARAGRAAF vorming, int n1, int n2)
     {
       int m = 0;
+      PARAGRAAF cEsimene = null;
       for (int i = 0; i < m_arrPARAGRAAF.Count; i++)
       {
         PARAGRAAF cPar = m_arrPARAGRAAF[i];
@@ -478,6 +479,7 @@ namespace EvtaRix.dokument
           ELEMENT cEl = cPar.m_arrELEMENT[j];
           if (m >= n1 && m < n2)
           {
+            cEsimene = cEsimene ?? cPar;
             switch (vorming.m_TÜÜP)
             {
               case VORMPARAGRAAF.PTÜÜP.Joondus: cPar.m_Joondus = ((PARAGRAAF.HoriJoondus)Enum.Parse(typeof(PARAGRAAF.HoriJoondus), vorming.m_oVäärtus.ToString())); break;
@@ -496,9 +498,11 @@ namespace EvtaRix.dokument
                 }
               case VORMPARAGRAAF.PTÜÜP.Loend:
                 // A null value removes the list formatting. Otherwise each paragraph gets its own
-                // clone of the list, so that paragraphs do not share one object.
+                // clone of the list, so that paragraphs do not share one object; the first
+                // selected paragraph starts the numbering and the ones after it continue it.
                 if (vorming.m_oVäärtus == null) cPar.m_LOEND = null;
                 else cPar.m_LOEND = (LOEND)(vorming.m_oVäärtus as LOEND).Clone();
+                if (cPar != cEsimene && cPar.m_LOEND is LDNUMBER) (cPar.m_LOEND as LDNUMBER).m_bJätkaEelmisest = true;
                 break;
             }
           }
