@@ -139,14 +139,12 @@ namespace EvtaRix.Tests
         /// Clicks the screen points one by one through the X server, as a user's mouse does, a
         /// click each time the running message loop's timer ticks; then runs pärast.
         /// </summary>
-        public static void Klikid(Func<System.Drawing.Point[]> punktid, Action pärast)
+        public static void Klikid(System.Drawing.Point[] arrPunktid, Action pärast)
         {
             Timer cTaimer = new Timer { Interval = 300 };
-            System.Drawing.Point[] arrPunktid = null;
             int n = 0;
             cTaimer.Tick += delegate
             {
-                arrPunktid = arrPunktid ?? punktid();
                 if (n == arrPunktid.Length)
                 {
                     cTaimer.Dispose();

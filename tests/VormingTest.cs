@@ -137,7 +137,7 @@ namespace EvtaRix.Tests
                 Control cBoks = Apu.Juhtija<Control>(f, "BoksKirjavärv");
                 // The field opens the picker under it; its third box in the first row is red;
                 // then the next click goes to the dialog, and OK.
-                Apu.Klikid(() => new[]
+                Apu.Klikid(new[]
                 {
                     cBoks.PointToScreen(new Point(cBoks.Width - 5, cBoks.Height / 2)),
                     cBoks.PointToScreen(new Point(72, cBoks.Height + 16)),
