@@ -121,6 +121,21 @@ namespace EvtaRix.Tests
         }
 
         /// <summary>
+        /// Numbers the selected paragraphs from 3 with Vorminda → Loend…, "Jätka eelmisest" off.
+        /// </summary>
+        public static void NummerdaKolmest(Raam cRaam)
+        {
+            Dialoogis<dialoog.VormindaLoend>(f =>
+            {
+                Juhtija<RadioButton>(f, "ValikNumber").Checked = true;
+                Juhtija<TextBox>(f, "BoksAlgusNumber").Text = "3";
+                Juhtija<CheckBox>(f, "RuutJätkaEelmisest").Checked = false;
+                Vajuta(f, "NuppOK");
+            });
+            Menüü(cRaam, "VORMINDA", 3).PerformClick();
+        }
+
+        /// <summary>
         /// Saves the document with Fail → Salvesta under a new temporary name and opens that file
         /// in a new window, as Fail → Ava does.
         /// </summary>

@@ -32,6 +32,11 @@ namespace EvtaRix.Tests
             Apu.Hiir(v, "OnMouseUp", rD.X + 1, rD.Y + 2);
             Assert.Equal(3, d.m_nKursor);
             Assert.Equal(3, d.m_nShiftKursor);
+            // A click right of the line's end puts the caret at its end.
+            Rectangle rF = El(d, 5).m_rAsukoht;
+            Apu.Hiir(v, "OnMouseDown", rF.Right + 50, rF.Y + 2);
+            Apu.Hiir(v, "OnMouseUp", rF.Right + 50, rF.Y + 2);
+            Assert.Equal(6, d.m_nKursor);
 
             Rectangle rA = El(d, 0).m_rAsukoht;
             Apu.Hiir(v, "OnMouseDown", rA.X + 1, rA.Y + 2);

@@ -50,6 +50,13 @@ namespace EvtaRix.Tests
             {
                 Assert.Equal((50 + nÄäred).ToString(), f.PealdisOrgLaius.Text);
                 Assert.True(f.ValikReale.Checked);
+                // With the lock on, a width typed key by key keeps the proportion the dialog held.
+                string strLaius = (2 * (50 + nÄäred)).ToString();
+                Apu.Juhtija<TabControl>(f, "TabJuhtija").SelectedIndex = 2;
+                f.BoksLaius.Focus();
+                for (int i = 1; i <= strLaius.Length; i++)
+                    f.BoksLaius.Text = strLaius.Substring(0, i);
+                Assert.Equal((2 * (30 + nÄäred)).ToString(), f.BoksKõrgus.Text);
                 // A size that is not a number gets the dialog's own message.
                 f.BoksLaius.Text = "x";
                 Apu.Vajuta(f, "NuppOK");
@@ -64,6 +71,7 @@ namespace EvtaRix.Tests
             Assert.Equal(OBJEKT.MÄHKIMINE.Ette, cPilt.m_MÄHKIMINE);
             Assert.Equal(new Point(30, 40), new Point(cPilt.TooX(100), cPilt.TooY(100)));
             Assert.Equal(80, cPilt.TooLaius(100));
+            Assert.Equal(2 * (30 + nÄäred), cPilt.TooKõrgus(100));
 
             // Wider bands make the object larger by as much, both ways.
             Size cEnne = cPilt.TooSuurus(100);

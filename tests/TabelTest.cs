@@ -40,6 +40,12 @@ namespace EvtaRix.Tests
             // The caret is in the first cell, and typing goes there.
             Apu.Kirjuta(d, "x");
             Assert.Contains(t.m_arrLAHTER[0].m_arrPARAGRAAF[0].m_arrELEMENT, e => (e as ELMÄRK)?.m_sMärk == 'x');
+
+            // Two lines of the cell numbered from 3, not continuing: the second one continues.
+            Apu.Kirjuta(d, "\ny");
+            Apu.Klahv(d, Keys.Shift | Keys.Up);
+            Apu.NummerdaKolmest(cRaam);
+            Assert.Equal(new[] { 3, 4 }, t.m_arrLAHTER[0].m_arrPARAGRAAF.Select(p => ((LDNUMBER)p.m_LOEND).m_nLoendiNumber));
             cRaam.Dispose();
         }
 

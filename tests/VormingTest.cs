@@ -83,14 +83,7 @@ namespace EvtaRix.Tests
             Apu.Klahv(d, Keys.End);
             Apu.Kirjuta(d, "\ncd");
             Apu.Klahv(d, Keys.Shift | Keys.Up);
-            Apu.Dialoogis<dialoog.VormindaLoend>(f =>
-            {
-                Apu.Juhtija<RadioButton>(f, "ValikNumber").Checked = true;
-                Apu.Juhtija<TextBox>(f, "BoksAlgusNumber").Text = "3";
-                Apu.Juhtija<CheckBox>(f, "RuutJätkaEelmisest").Checked = false;
-                Apu.Vajuta(f, "NuppOK");
-            });
-            Apu.Menüü(cRaam, "VORMINDA", 3).PerformClick();
+            Apu.NummerdaKolmest(cRaam);
             Assert.Equal(new[] { 3, 4 }, d.m_arrPARAGRAAF.Take(2).Select(p => ((LDNUMBER)p.m_LOEND).m_nLoendiNumber));
 
             ((ToolStripMenuItem)Apu.Menüü(cRaam, "LISA", 9).DropDownItems[0]).PerformClick();

@@ -293,6 +293,7 @@ namespace EvtaRix.dialoog
             this.BoksKõrgus.Size = new System.Drawing.Size(60, 20);
             this.BoksKõrgus.TabIndex = 4;
             this.BoksKõrgus.TextChanged += new System.EventHandler(this.BoksKõrgus_TextChanged);
+            this.BoksKõrgus.Enter += new System.EventHandler(this.BoksSuurus_Enter);
             // 
             // Pealdis8
             // 
@@ -319,6 +320,7 @@ namespace EvtaRix.dialoog
             this.BoksLaius.Size = new System.Drawing.Size(60, 20);
             this.BoksLaius.TabIndex = 1;
             this.BoksLaius.TextChanged += new System.EventHandler(this.BoksLaius_TextChanged);
+            this.BoksLaius.Enter += new System.EventHandler(this.BoksSuurus_Enter);
             // 
             // Pealdis6
             // 

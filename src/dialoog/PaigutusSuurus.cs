@@ -79,10 +79,19 @@ namespace EvtaRix.dialoog
             }
         }
 
+        /// <summary>
+        /// Entering a size box records both sizes, so that typing in it keeps their proportion.
+        /// </summary>
+        private void BoksSuurus_Enter(object sender, EventArgs e)
+        {
+            int.TryParse(BoksLaius.Text, out m_nLaiusEnne);
+            int.TryParse(BoksKõrgus.Text, out m_nKõrgusEnne);
+        }
+
         private void BoksLaius_TextChanged(object sender, EventArgs e)
         {
             // Only a typed change in the focused box rescales the other side. A programmatic set,
-            // such as the height written back here or a reset, just records the new base value.
+            // such as the height written back here or a reset, changes nothing more.
             // This keeps the two handlers from bouncing each other.
             if (BoksLaius.Focused && BoksLaius.Text != "")
             {
@@ -90,31 +99,14 @@ namespace EvtaRix.dialoog
                 {
                     try
                     {
-                        int nLaiusNüüd = int.Parse(BoksLaius.Text);
-                        // Integer division happens before the float conversion, so the ratio is
-                        // truncated to a whole percent. For example, width 100 to 150 gives 150,
-                        // but 100 to 149 gives 149 and 100 to 101 gives 101. A zero previous width
-                        // throws and the catch drops the edit.
-                        float nProportsioon = 100 * nLaiusNüüd / m_nLaiusEnne;
-                        int nKõrgusOld = int.Parse(BoksKõrgus.Text);
-                        int nKõrgusUus = (int)(nProportsioon * nKõrgusOld / 100.0f);
-                        // The new width becomes the base for the next keystroke, so every ratio is
-                        // taken against the last typed value, not the original.
-                        m_nLaiusEnne = int.Parse(BoksLaius.Text);
-                        BoksKõrgus.Text = nKõrgusUus.ToString();
+                        // The height keeps the proportion of the sizes held when the box was
+                        // entered, not of the last keystroke. A zero width there throws and the
+                        // catch drops the edit.
+                        BoksKõrgus.Text = Convert.ToInt32((double)int.Parse(BoksLaius.Text) * m_nKõrgusEnne / m_nLaiusEnne).ToString();
                     }
                     catch
                     { }
                 }
-            }
-            else
-            {
-                try
-                {
-                    m_nLaiusEnne = int.Parse(BoksLaius.Text);
-                }
-                catch
-                { }
             }
         }
 
@@ -126,25 +118,11 @@ namespace EvtaRix.dialoog
                 {
                     try
                     {
-                        int nKõrgusNüüd = int.Parse(BoksKõrgus.Text);
-                        float nProportsioon = 100 * nKõrgusNüüd / m_nKõrgusEnne;
-                        int nLaiusOld = int.Parse(BoksLaius.Text);
-                        int nLaiusUus = (int)(nProportsioon * nLaiusOld / 100.0f);
-                        m_nKõrgusEnne = int.Parse(BoksKõrgus.Text);
-                        BoksLaius.Text = nLaiusUus.ToString();
+                        BoksLaius.Text = Convert.ToInt32((double)int.Parse(BoksKõrgus.Text) * m_nLaiusEnne / m_nKõrgusEnne).ToString();
                     }
                     catch
                     { }
                 }
-            }
-            else
-            {
-                try
-                {
-                    m_nKõrgusEnne = int.Parse(BoksKõrgus.Text);
-                }
-                catch
-                { }
             }
         }
     }

@@ -513,10 +513,11 @@ namespace EvtaRix.dokument
 					}
 
 					// A point at the height of this row without hitting an element goes to the
-					// start of the row. A point below an element goes to that element, so the last
+					// start of the row if it is left of the row's elements, else to the row's end.
+					// A point below an element goes to that element, so the last
 					// match going down the document wins. If nothing matches, -1 is returned.
 					if (r.Contains(new Point(r.Left, ptPunkt.Y)))
-						nIndeks = nTagumine;
+						nIndeks = ptPunkt.X < r.Left ? nTagumine : nArv;
 					else if (r.Bottom < ptPunkt.Y)
 						nIndeks = nArv; // kuni viimaseni
 

@@ -1669,6 +1669,7 @@ namespace EvtaRix.dokument.element
         /// </summary>
         public void VormindaParagraaf(ref int nElemendiLoendur, int n1, int n2, VORMPARAGRAAF vorming)
         {
+            PARAGRAAF ESIMENE = null;
             for (int i = 0; i < m_arrPARAGRAAF.Count; i++)
             {
                 PARAGRAAF PAR = m_arrPARAGRAAF[i];
@@ -1677,6 +1678,7 @@ namespace EvtaRix.dokument.element
                     ELEMENT EL = PAR.m_arrELEMENT[j];
                     if (nElemendiLoendur >= n1 && nElemendiLoendur < n2)
                     {
+                        ESIMENE = ESIMENE ?? PAR;
                         switch (vorming.m_TÜÜP)
                         {
                             case VORMPARAGRAAF.PTÜÜP.Joondus:
@@ -1709,8 +1711,11 @@ namespace EvtaRix.dokument.element
                                 else
                                 {
                                     // A null value removes the list. Otherwise each paragraph gets
-                                    // its own clone, so paragraphs never share a list object.
+                                    // its own clone, so paragraphs never share a list object; the
+                                    // cell's first selected paragraph starts the numbering and the
+                                    // ones after it continue it.
                                     PAR.m_LOEND = (vorming.m_oVäärtus as LOEND).Clone() as LOEND;
+                                    if (PAR != ESIMENE && PAR.m_LOEND is LDNUMBER) (PAR.m_LOEND as LDNUMBER).m_bJätkaEelmisest = true;
                                 }
                                 break;
                         }
