@@ -850,12 +850,17 @@ namespace EvtaRix
                 {
                     Graphics cEkraan = Graphics.FromImage(new Bitmap(1,1));
                     Margins cVeerised = e.PageSettings.Margins;
+                    // Mono's preview draws each page on a bitmap of one pixel per hundredth of an
+                    // inch while its Graphics reports the screen's dpi: there the device scale is
+                    // that of the bitmap.
+                    float fDpiX = m_PrintDokument.PrintController.IsPreview ? 100f : e.Graphics.DpiX;
+                    float fDpiY = m_PrintDokument.PrintController.IsPreview ? 100f : e.Graphics.DpiY;
                     Margins cPrindiVeerised = new Margins();
-                    cPrindiVeerised.Top = (int)(cVeerised.Top * e.Graphics.DpiY / 100f);
-                    cPrindiVeerised.Left = (int)(cVeerised.Left * e.Graphics.DpiX / 100f);
-                    cPrindiVeerised.Bottom = (int)(cVeerised.Bottom * e.Graphics.DpiY / 100f);
-                    cPrindiVeerised.Right = (int)(cVeerised.Right * e.Graphics.DpiX / 100f);
-                    int nSuum = (int)(e.Graphics.DpiX / cEkraan.DpiX * 100f);
+                    cPrindiVeerised.Top = (int)(cVeerised.Top * fDpiY / 100f);
+                    cPrindiVeerised.Left = (int)(cVeerised.Left * fDpiX / 100f);
+                    cPrindiVeerised.Bottom = (int)(cVeerised.Bottom * fDpiY / 100f);
+                    cPrindiVeerised.Right = (int)(cVeerised.Right * fDpiX / 100f);
+                    int nSuum = (int)(fDpiX / cEkraan.DpiX * 100f);
                     //
                     // Prinditav ala
                     //
@@ -865,8 +870,8 @@ namespace EvtaRix
                         rAla = e.PageBounds;
                     float fLaius = rAla.Width;
                     float fKõrgus = rAla.Height;
-                    fLaius = fLaius * e.Graphics.DpiX / 100f;
-                    fKõrgus = fKõrgus * e.Graphics.DpiY / 100f;
+                    fLaius = fLaius * fDpiX / 100f;
+                    fKõrgus = fKõrgus * fDpiY / 100f;
                     fLaius -= cPrindiVeerised.Left + cPrindiVeerised.Right + 10f * e.PageSettings.HardMarginX;
                     fKõrgus -= cPrindiVeerised.Top + cPrindiVeerised.Bottom + 10f * e.PageSettings.HardMarginY;
                     PRINT cPrint = new PRINT();
