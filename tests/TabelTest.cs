@@ -46,6 +46,14 @@ namespace EvtaRix.Tests
             Apu.Klahv(d, Keys.Shift | Keys.Up);
             Apu.NummerdaKolmest(cRaam);
             Assert.Equal(new[] { 3, 4 }, t.m_arrLAHTER[0].m_arrPARAGRAAF.Select(p => ((LDNUMBER)p.m_LOEND).m_nLoendiNumber));
+
+            // A click in the cell right of the first line's end puts the caret at that end.
+            System.Drawing.Rectangle r = t.m_arrLAHTER[0].m_arrPARAGRAAF[0].m_arrELEMENT.Last().m_rAsukoht;
+            Control v = d.Controls.OfType<DokVaade>().First();
+            Apu.Hiir(v, "OnMouseDown", r.Right + 20, r.Y + 2);
+            Apu.Hiir(v, "OnMouseUp", r.Right + 20, r.Y + 2);
+            Apu.Kirjuta(d, "w");
+            Assert.Equal("xw", Lahter(t, 0, 0));
             cRaam.Dispose();
         }
 

@@ -1358,9 +1358,9 @@ namespace EvtaRix.dokument.element
     
         /// <summary>
         /// Maps a mouse point to a cursor index. A direct hit on any element other than a table
-        /// returns at once. Otherwise nKursor keeps being updated as a fallback: to the line start
-        /// when the point lies within the line band and the cell width, or past an element that
-        /// ends above the point. Returns true only on a direct hit.
+        /// returns at once. Otherwise nKursor keeps being updated as a fallback: when the point lies
+        /// within the line band and the cell width, to the line start if it is left of the line's
+        /// elements, else to the line end; or past an element that ends above the point. Returns true only on a direct hit.
         /// </summary>
         public bool TooKursorPunktist(Point ptPunkt, ref int nElemendiLoendur, Point ptNihe, ref int nKursor, int nSuum)
         {
@@ -1370,7 +1370,7 @@ namespace EvtaRix.dokument.element
             {
                 RIDA RD = m_arrRIDA[i];
                 // Index of the first element on this line, used when the click falls in the line's
-                // band but on no element.
+                // band but on no element, left of them.
                 int nSUUR = nElemendiLoendur;
                 for (int j = 0; j < RD.m_arrELEMENT.Count; j++)
                 {
@@ -1413,7 +1413,7 @@ namespace EvtaRix.dokument.element
                     }
                     else if (r.Contains(new Point(r.Left, ptPunkt.Y)) && ptPunkt.X >= pt2.X && ptPunkt.X <= pt2.X + TooLaius(nSuum))
                     {
-                        nKursor = nSUUR;
+                        nKursor = ptPunkt.X < r.Left ? nSUUR : nElemendiLoendur;
                     }
                     else if (r.Bottom < ptPunkt.Y)
                     {
