@@ -289,6 +289,7 @@ namespace EvtaRix.boks.graafika
         /// <param name="nyMuutus">Nihe Y-teljel</param>
         private void KujundLiiguta(int nxMuutus, int nyMuutus)
         {
+            KoopiaMiinus("Elemendi suumimine");
             // Käia kõik valitud kujundid läbi ja muuta nende koordinaate
             for (int i = 0; i < m_arrValitud.Count; i++)
             {
@@ -384,6 +385,7 @@ namespace EvtaRix.boks.graafika
                     r.m_pt4.Y += nyMuutus;
                 }
             }
+            KoopiaPluss("Elemendi suumimine");
         }
 
         /// <summary>
@@ -552,7 +554,7 @@ namespace EvtaRix.boks.graafika
             Bitmap bm = new Bitmap(1, 1);
             Graphics g = Graphics.FromImage(bm);
             IntPtr hDC = g.GetHdc();
-            Font ff = pp.m_KIRI.TooKiri(m_nSuum);
+            Font ff = pp.m_KIRI.TooKiri(100);
             IntPtr hFont = ff.ToHfont();
             // The old font is put back into the DC before the new one is deleted, so GDI never
             // deletes an object still selected into a DC.
@@ -1566,11 +1568,8 @@ namespace EvtaRix.boks.graafika
                 // m_nLohistaElement is valid only while m_nLohistaRuut is non-zero. HiirAlla sets
                 // both, and HiirÜles resets the handle number to 0.
                 JELEMENT el = m_arrELEMENT[m_nLohistaElement];
-                int nxMuutus = e.Location.X - m_ptLohistamine.X;
-                int nyMuutus = e.Location.Y - m_ptLohistamine.Y;
-                // Arvestada, et vaade võib olla kergitatud
-                nxMuutus += m_cHoriKerimisriba.Value;
-                nyMuutus += m_cVertKerimisriba.Value;
+                int nxMuutus = e.Location.X * 100 / m_nSuum - m_ptLohistamine.X * 100 / m_nSuum;
+                int nyMuutus = e.Location.Y * 100 / m_nSuum - m_ptLohistamine.Y * 100 / m_nSuum;
                 if (el.GetType() == typeof(JELJOON))
                 {
                     JELJOON j = el as JELJOON;
@@ -1936,99 +1935,101 @@ namespace EvtaRix.boks.graafika
             if (m_bLohista)
             {
                 // A body drag moves every selected element, not only the one clicked, by the mouse
-                // change since the last event.
+                // change since the last event, converted to model units.
+                int nxMuutus = e.Location.X * 100 / m_nSuum - m_ptLohistamine.X * 100 / m_nSuum;
+                int nyMuutus = e.Location.Y * 100 / m_nSuum - m_ptLohistamine.Y * 100 / m_nSuum;
                 for (int i = 0; i < m_arrValitud.Count; i++)
                 {
                     JELEMENT el = m_arrELEMENT[m_arrValitud[i]];
                     if (el.GetType() == typeof(JELJOON))
                     {
                         JELJOON j = el as JELJOON;
-                        (el as JELJOON).m_pt1.X += e.Location.X - m_ptLohistamine.X;
-                        j.m_pt1.Y += e.Location.Y - m_ptLohistamine.Y;
-                        j.m_pt2.X += e.Location.X - m_ptLohistamine.X;
-                        j.m_pt2.Y += e.Location.Y - m_ptLohistamine.Y;
+                        (el as JELJOON).m_pt1.X += nxMuutus;
+                        j.m_pt1.Y += nyMuutus;
+                        j.m_pt2.X += nxMuutus;
+                        j.m_pt2.Y += nyMuutus;
                     }
                     else if (el.GetType() == typeof(JELKOLMNURK))
                     {
                         JELKOLMNURK k = el as JELKOLMNURK;
-                        (el as JELKOLMNURK).m_pt1.X += e.Location.X - m_ptLohistamine.X;
-                        k.m_pt1.Y += e.Location.Y - m_ptLohistamine.Y;
-                        k.m_pt2.X += e.Location.X - m_ptLohistamine.X;
-                        k.m_pt2.Y += e.Location.Y - m_ptLohistamine.Y;
-                        k.m_pt3.X += e.Location.X - m_ptLohistamine.X;
-                        k.m_pt3.Y += e.Location.Y - m_ptLohistamine.Y;
+                        (el as JELKOLMNURK).m_pt1.X += nxMuutus;
+                        k.m_pt1.Y += nyMuutus;
+                        k.m_pt2.X += nxMuutus;
+                        k.m_pt2.Y += nyMuutus;
+                        k.m_pt3.X += nxMuutus;
+                        k.m_pt3.Y += nyMuutus;
                     }
                     else if (el.GetType() == typeof(JELPEALDIS))
                     {
                         JELPEALDIS l = el as JELPEALDIS;
-                        (el as JELPEALDIS).m_pt.X += e.Location.X - m_ptLohistamine.X;
-                        l.m_pt.Y += e.Location.Y - m_ptLohistamine.Y;
+                        (el as JELPEALDIS).m_pt.X += nxMuutus;
+                        l.m_pt.Y += nyMuutus;
                     }
                     else if (el.GetType() == typeof(JELPILT))
                     {
                         JELPILT m = el as JELPILT;
-                        (el as JELPILT).m_pt.X += e.Location.X - m_ptLohistamine.X;
-                        m.m_pt.Y += e.Location.Y - m_ptLohistamine.Y;
+                        (el as JELPILT).m_pt.X += nxMuutus;
+                        m.m_pt.Y += nyMuutus;
                     }
                     else if (el.GetType() == typeof(JELPUNKT))
                     {
                         JELPUNKT n = el as JELPUNKT;
-                        (el as JELPUNKT).m_pt.X += e.Location.X - m_ptLohistamine.X;
-                        n.m_pt.Y += e.Location.Y - m_ptLohistamine.Y;
+                        (el as JELPUNKT).m_pt.X += nxMuutus;
+                        n.m_pt.Y += nyMuutus;
                     }
                     else if (el.GetType() == typeof(JELRING))
                     {
                         JELRING o = el as JELRING;
-                        (el as JELRING).m_pt.X += e.Location.X - m_ptLohistamine.X;
-                        o.m_pt.Y += e.Location.Y - m_ptLohistamine.Y;
+                        (el as JELRING).m_pt.X += nxMuutus;
+                        o.m_pt.Y += nyMuutus;
                     }
                     else if (el.GetType() == typeof(JELRISTKÜLIK))
                     {
                         JELRISTKÜLIK p = el as JELRISTKÜLIK;
-                        (el as JELRISTKÜLIK).m_pt.X += e.Location.X - m_ptLohistamine.X;
-                        p.m_pt.Y += e.Location.Y - m_ptLohistamine.Y;
+                        (el as JELRISTKÜLIK).m_pt.X += nxMuutus;
+                        p.m_pt.Y += nyMuutus;
                     }
                     else if (el.GetType() == typeof(JELROMB))
                     {
                         JELROMB q = el as JELROMB;
-                        (el as JELROMB).m_pt1.X += e.Location.X - m_ptLohistamine.X;
-                        q.m_pt1.Y += e.Location.Y - m_ptLohistamine.Y;
-                        q.m_pt2.X += e.Location.X - m_ptLohistamine.X;
-                        q.m_pt2.Y += e.Location.Y - m_ptLohistamine.Y;
-                        q.m_pt3.X += e.Location.X - m_ptLohistamine.X;
-                        q.m_pt3.Y += e.Location.Y - m_ptLohistamine.Y;
-                        q.m_pt4.X += e.Location.X - m_ptLohistamine.X;
-                        q.m_pt4.Y += e.Location.Y - m_ptLohistamine.Y;
+                        (el as JELROMB).m_pt1.X += nxMuutus;
+                        q.m_pt1.Y += nyMuutus;
+                        q.m_pt2.X += nxMuutus;
+                        q.m_pt2.Y += nyMuutus;
+                        q.m_pt3.X += nxMuutus;
+                        q.m_pt3.Y += nyMuutus;
+                        q.m_pt4.X += nxMuutus;
+                        q.m_pt4.Y += nyMuutus;
                     }
                     else if (el.GetType() == typeof(JELRUUT))
                     {
                         JELRUUT r = el as JELRUUT;
-                        (el as JELRUUT).m_pt.X += e.Location.X - m_ptLohistamine.X;
-                        r.m_pt.Y += e.Location.Y - m_ptLohistamine.Y;
+                        (el as JELRUUT).m_pt.X += nxMuutus;
+                        r.m_pt.Y += nyMuutus;
                     }
                     else if (el.GetType() == typeof(JELRÖÖPKÜLIK))
                     {
                         JELRÖÖPKÜLIK r = el as JELRÖÖPKÜLIK;
-                        (el as JELRÖÖPKÜLIK).m_pt1.X += e.Location.X - m_ptLohistamine.X;
-                        r.m_pt1.Y += e.Location.Y - m_ptLohistamine.Y;
-                        r.m_pt2.X += e.Location.X - m_ptLohistamine.X;
-                        r.m_pt2.Y += e.Location.Y - m_ptLohistamine.Y;
-                        r.m_pt3.X += e.Location.X - m_ptLohistamine.X;
-                        r.m_pt3.Y += e.Location.Y - m_ptLohistamine.Y;
-                        r.m_pt4.X += e.Location.X - m_ptLohistamine.X;
-                        r.m_pt4.Y += e.Location.Y - m_ptLohistamine.Y;
+                        (el as JELRÖÖPKÜLIK).m_pt1.X += nxMuutus;
+                        r.m_pt1.Y += nyMuutus;
+                        r.m_pt2.X += nxMuutus;
+                        r.m_pt2.Y += nyMuutus;
+                        r.m_pt3.X += nxMuutus;
+                        r.m_pt3.Y += nyMuutus;
+                        r.m_pt4.X += nxMuutus;
+                        r.m_pt4.Y += nyMuutus;
                     }
                     else if (el.GetType() == typeof(JELTRAPETS))
                     {
                         JELTRAPETS r = el as JELTRAPETS;
-                        (el as JELTRAPETS).m_pt1.X += e.Location.X - m_ptLohistamine.X;
-                        r.m_pt1.Y += e.Location.Y - m_ptLohistamine.Y;
-                        r.m_pt2.X += e.Location.X - m_ptLohistamine.X;
-                        r.m_pt2.Y += e.Location.Y - m_ptLohistamine.Y;
-                        r.m_pt3.X += e.Location.X - m_ptLohistamine.X;
-                        r.m_pt3.Y += e.Location.Y - m_ptLohistamine.Y;
-                        r.m_pt4.X += e.Location.X - m_ptLohistamine.X;
-                        r.m_pt4.Y += e.Location.Y - m_ptLohistamine.Y;
+                        (el as JELTRAPETS).m_pt1.X += nxMuutus;
+                        r.m_pt1.Y += nyMuutus;
+                        r.m_pt2.X += nxMuutus;
+                        r.m_pt2.Y += nyMuutus;
+                        r.m_pt3.X += nxMuutus;
+                        r.m_pt3.Y += nyMuutus;
+                        r.m_pt4.X += nxMuutus;
+                        r.m_pt4.Y += nyMuutus;
                     }
                 }
                 // Värskendada alad
@@ -3327,8 +3328,8 @@ namespace EvtaRix.boks.graafika
         }
 
         /// <summary>
-        /// Changing the text re-measures the label so its stored size matches the new string at the
-        /// current zoom.
+        /// Changing the text re-measures the label so its stored size matches the new string at
+        /// 100 % zoom.
         /// </summary>
         public void TekstMuutus(string strUusVäärtus)
         {
@@ -3344,7 +3345,7 @@ namespace EvtaRix.boks.graafika
                     Bitmap bm = new Bitmap(1, 1);
                     Graphics g = Graphics.FromImage(bm);
                     IntPtr hDC = g.GetHdc();
-                    Font ff = pi.m_KIRI.TooKiri(m_nSuum);
+                    Font ff = pi.m_KIRI.TooKiri(100);
                     IntPtr hFont = ff.ToHfont();
                     IntPtr hOldFont = WIN32.SelectObject(hDC, hFont);
                     Size TekstiSuurus = new Size();
@@ -3533,7 +3534,7 @@ namespace EvtaRix.boks.graafika
                     Bitmap bm = new Bitmap(1, 1);
                     Graphics g = Graphics.FromImage(bm);
                     IntPtr hDC = g.GetHdc();
-                    Font ff = pi.m_KIRI.TooKiri(m_nSuum);
+                    Font ff = pi.m_KIRI.TooKiri(100);
                     IntPtr hFont = ff.ToHfont();
                     IntPtr hOldFont = WIN32.SelectObject(hDC, hFont);
                     Size TekstiSuurus = new Size();
@@ -3594,6 +3595,8 @@ namespace EvtaRix.boks.graafika
             // state before it, and undo relies on the two lists staying paired one to one.
             k.LisaKoopia(strTegevus, m_arrELEMENT, m_arrValitud);
             m_arrTAGASIVÕTMApluss.Add(k);
+            m_arrUUESTITEGEMApluss.Clear();
+            m_arrUUESTITEGEMAmiinus.Clear();
             // The toolbar and menu are refreshed after every recorded action, so their undo and
             // redo enabled states follow the new list counts.
             if (FindForm() != null)
