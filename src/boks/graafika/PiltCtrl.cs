@@ -128,9 +128,9 @@ namespace EvtaRix.boks.graafika
 					// was.
 					Bitmap psKaart = new Bitmap(psLähe.Width,psLähe.Height);
 					Graphics gkKaart = Graphics.FromImage(psKaart);
-					// Drawing at a Point uses the source's resolution. A file whose DPI differs
-					// from the screen's may be scaled, not copied pixel for pixel.
-					gkKaart.DrawImage(psLähe,new Point(0,0));
+					// Drawing into a rectangle of the source's pixel size copies it pixel for
+					// pixel, whatever DPI the file stores.
+					gkKaart.DrawImage(psLähe,new Rectangle(0,0,psLähe.Width,psLähe.Height));
 					gkKaart.Dispose();
 					// With no element selected, the copy is still made but is not passed on.
 					if(m_cÜmbris != null){
