@@ -29,7 +29,7 @@ namespace EvtaRix.Tests
         }
 
         [Fact]
-        public void LoendVõtabMituSammuJaUusMuudatusJätabUuestiTegemise()
+        public void LoendVõtabMituSammuJaUusMuudatusTühjendabUuestiTegemise()
         {
             Raam cRaam = Apu.AlustaRaam();
             DokÜmbris d = Apu.Uus(cRaam);
@@ -44,11 +44,11 @@ namespace EvtaRix.Tests
             Apu.Kutsu(d, "CValijaTegevusTagasi_TäitaKlikkida", null, 1);
             Assert.Equal("ab\n", Apu.Tekst(d));
 
-            // A new edit keeps the redo history, which brings back the whole later state.
+            // A new edit empties the redo history, so redo can't put the older state over it.
             Apu.Kirjuta(d, "z");
-            Assert.True(d.OnUuestiTegema());
+            Assert.False(d.OnUuestiTegema());
             d.UuestiTegema();
-            Assert.Equal("abc\n", Apu.Tekst(d));
+            Assert.Equal("abz\n", Apu.Tekst(d));
             cRaam.Dispose();
         }
     }

@@ -43,6 +43,10 @@ namespace EvtaRix.Tests
             Apu.Kirjuta(d.m_cTekstiboks, "Tere");
             Apu.Klahv(d.m_cTekstiboks, Keys.Shift | Keys.Home);
             d.VormingPaks();
+            // After an undo, a new edit leaves nothing to redo over it.
+            d.TagasiVõtma();
+            d.VormingPaks();
+            Assert.False(d.m_cTekstiboks.OnUuestiTegema());
             Sulge(d);
             Assert.False(d.m_cTekstiboks.Visible);
 

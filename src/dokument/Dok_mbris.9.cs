@@ -25,11 +25,13 @@ namespace EvtaRix.dokument
 
 		/// <summary>
 		/// Pushes the "before" snapshot of an edit. An open typing group is closed first, so its
-		/// snapshots come before this one.
+		/// snapshots come before this one. A new edit empties the redo stacks.
 		/// </summary>
 		private void KoopiaMiinus(string strKirjeldus)
 		{
 			LõpetaKirjutamine();
+			m_arrUUESTITEGEMAmiinus.Clear();
+			m_arrUUESTITEGEMApluss.Clear();
 
 			if (m_arrTAGASIVÕTMAmiinus.Count == m_nMaksKoopia)
 				m_arrTAGASIVÕTMAmiinus.RemoveAt(0);
@@ -39,7 +41,7 @@ namespace EvtaRix.dokument
 		/// <summary>
 		/// Undo: in an open editor its own step is undone. Otherwise the top pair is copied onto
 		/// the redo stacks, the document is rebuilt from the "before" snapshot and the pair is
-		/// popped. New edits leave the redo stacks as they are.
+		/// popped.
 		/// </summary>
 		public void TagasiVõtma()
 		{

@@ -951,9 +951,9 @@ namespace EvtaRix.boks.tekst
         }
 
         /// <summary>
-        /// Pastes clipboard text at the caret as a single undo step. "\n" starts a new paragraph,
-        /// "\t" becomes a tab, and every other character becomes a character element, including
-        /// "\r" and other control characters.
+        /// Pastes clipboard text at the caret as a single undo step. "\n" or "\r\n" starts a new
+        /// paragraph, "\t" becomes a tab, and every other character becomes a character element,
+        /// including other control characters.
         /// </summary>
         private void KleebiLõikelauast()
         {
@@ -970,7 +970,7 @@ namespace EvtaRix.boks.tekst
                 Int32 nKursor = m_nKursor;
 
                 // Loeme teksti sisestusest
-                String sText = Clipboard.GetText();
+                String sText = Clipboard.GetText().Replace("\r\n", "\n");
 
                 // Teeme siinsed tekstielemendid valmis
                 for (Int32 c = 0; c < sText.Length; c++)
@@ -2465,6 +2465,9 @@ namespace EvtaRix.boks.tekst
         {
             this.LõpetaKirjutamine();
 
+            m_arrUUESTITEGEMAmiinus.Clear();
+            m_arrUUESTITEGEMApluss.Clear();
+
             if (m_arrTAGASIVÕTMAmiinus.Count == m_nMaksKoopia)
                 m_arrTAGASIVÕTMAmiinus.RemoveAt(0);
 
@@ -2513,8 +2516,8 @@ namespace EvtaRix.boks.tekst
 
         /// <summary>
         /// Redo restores the "after" snapshot of the top redo pair and moves the pair back onto the
-        /// undo stacks. No action shown here clears the redo stacks, so they stay available after
-        /// new edits.
+        /// undo stacks. Every new action clears the redo stacks in KoopiaMiinus, so redo is only
+        /// available until the next edit.
         /// </summary>
         public void UuestiTegema()
         {
