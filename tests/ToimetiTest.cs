@@ -65,6 +65,17 @@ namespace EvtaRix.Tests
             DokÜmbris d = Apu.Uus(cRaam);
             Apu.Menüü(cRaam, "LISA", 5).PerformClick();
             ValemÜmbris v = d.m_cValemBoks;
+            // Deleting a fraction with its parts keeps the sign that follows the selection.
+            Element(cRaam, "Valemi element", "Murd");
+            Apu.Kirjuta(v, "2");
+            for (int i = 0; i < 3; i++)
+                Apu.Klahv(v, Keys.Right);
+            Apu.Kirjuta(v, "3");
+            Apu.Klahv(v, Keys.Left);
+            for (int i = 0; i < 4; i++)
+                Apu.Klahv(v, Keys.Shift | Keys.Left);
+            Apu.Klahv(v, Keys.Delete);
+            Assert.Equal('3', ((VELMÄRK)v.m_arrELEMENT[0]).m_sMärk);
             foreach (string s in new[] { "Murd", "Ruutjuur", "Aste", "Juur", "Sulg" })
             {
                 Element(cRaam, "Valemi element", s);

@@ -315,10 +315,11 @@ namespace EvtaRix.boks.valem
             int n2 = (m_nKursor > m_nShiftKursor) ? m_nKursor : m_nShiftKursor;
 
             bool bKustutatud = false;
-            // Always removes at n1. Each removal shifts the later elements down by one, so the
-            // next selected element is now at n1. The loop runs n2 - n1 times, once for each
-            // selected position.
-            for (int i = n1; i < n2; i++)
+            // Always removes at n1. Each removal shifts the later elements down by the positions
+            // it removed, so the next selected element is now at n1. The loop stops once n2 - n1
+            // positions are gone, because a removed container takes its nested positions with it.
+            int nSihtMaks = TooMaksKursor() - (n2 - n1);
+            for (int i = n1; i < n2 && TooMaksKursor() > nSihtMaks; i++)
             {
                 if (KustutaElementValitud(n1) == true)
                 {
@@ -868,6 +869,7 @@ namespace EvtaRix.boks.valem
             }
 
             WIN32.SelectClipRgn(hdc, IntPtr.Zero);
+            WIN32.DeleteObject(hgn);
 
             g.ReleaseHdc();
         }
@@ -2111,6 +2113,9 @@ namespace EvtaRix.boks.valem
         {
             LõpetaKirjutamine();
 
+            m_arrUUESTITEGEMAmiinus.Clear();
+            m_arrUUESTITEGEMApluss.Clear();
+
             if (m_arrTAGASIVÕTMAmiinus.Count == m_nMaksKoopia)
             {
                 m_arrTAGASIVÕTMAmiinus.RemoveAt(0);
@@ -2343,7 +2348,10 @@ namespace EvtaRix.boks.valem
             Clipboard.Clear();
             // SetText throws on an empty string. Copying runs with no selection only if the caller
             // allows it; OnKopeeri reports false in that case.
-            Clipboard.SetText(strKopeeritud);
+            if (strKopeeritud.Length > 0)
+            {
+                Clipboard.SetText(strKopeeritud);
+            }
         }
         /// <summary>
         /// Pastes clipboard text as characters in one undo step. Control characters below 32, such
