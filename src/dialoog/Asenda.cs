@@ -79,6 +79,7 @@ namespace EvtaRix.dialoog
         //Suleb hoopis dialoogi
         private void Asenda_FormClosing(object sender, FormClosingEventArgs e)
         {
+            if (e.CloseReason != CloseReason.UserClosing) return;
             //Ei sulge, vaid peidab
             e.Cancel = true;
             // Cancelling the close and hiding keeps this instance alive, so it can be shown again
