@@ -108,8 +108,9 @@ namespace EvtaRix.dialoog
             if(m_KIRI.m_bÜlaindeks)
             {
                 // Superscript and subscript exclude each other in m_KIRI. The other checkbox
-                // itself is not touched here.
+                // is cleared as well.
                 m_KIRI.m_bAlaindeks = false;
+                RuutAlaindeks.Checked = false;
             }
 
             EelvaadeMuutus();
@@ -123,6 +124,7 @@ namespace EvtaRix.dialoog
             {
                 //Ei saa samaaegselt olla ka ülaindeks
                 m_KIRI.m_bÜlaindeks = false;
+                RuutÜlaindeks.Checked = false;
             }
             EelvaadeMuutus();
         }
