@@ -37,8 +37,10 @@ namespace EvtaRix.dialoog
 
         private void Otsi_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // Closing is cancelled and the form hidden, so the same instance and its typed text
-            // can be shown again.
+            // When the user closes it, closing is cancelled and the form hidden, so the same
+            // instance and its typed text can be shown again.
+            if (e.CloseReason != CloseReason.UserClosing)
+                return;
             e.Cancel = true;
             Hide();
         }
