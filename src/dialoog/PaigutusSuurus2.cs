@@ -4,8 +4,8 @@ namespace EvtaRix.dialoog {
 	using System.Windows.Forms;
 				
 	/// <summary>
-	/// Dialog for position, text wrapping and size. The m_n...Enne fields hold the last
-	/// width/height the proportion lock scales from.
+	/// Dialog for position, text wrapping and size. The m_n...Enne fields hold the
+	/// width/height the proportion lock scales from, taken when a size box is entered.
 	/// </summary>
 	public class PaigutusSuurus2 : Form {
 		private int m_nLaiusEnne;
@@ -67,16 +67,19 @@ namespace EvtaRix.dialoog {
 			DialogResult = DialogResult.OK;
 		}
 
+		/// <summary>
+		/// Entering a size box records both sizes, so that typing in it keeps their proportion.
+		/// </summary>
+		private void BoksSuurus_Enter(object sender, EventArgs e) {
+			int.TryParse(BoksLaius.Text, out m_nLaiusEnne);
+			int.TryParse(BoksKõrgus.Text, out m_nKõrgusEnne);
+		}
+
 		private void BoksLaius_TextChanged(object sender, EventArgs e) {
 			
 			// An unfocused box means the text was set from code, including the partner handler
-			// below. Only record the new baseline then; rescaling here would bounce between the
-			// two boxes.
+			// below; rescaling then would bounce between the two boxes.
 			if (! BoksLaius.Focused || BoksLaius.Text == "") { // kui koodist
-				try {
-					m_nLaiusEnne = int.Parse(BoksLaius.Text);
-				} catch {} 
-				
 				return;
 			}
 
@@ -85,28 +88,15 @@ namespace EvtaRix.dialoog {
 			
 			try {
 				// järelikult kasutaja kirjutas, lukusta proportsioonid kehtib
-				
-				int nLaius = int.Parse(BoksLaius.Text);
-				// Integer division happens before the float conversion. From width 100 to 150: f =
-				// 150, so height 80 becomes 120. A zero baseline throws and the catch leaves the
-				// height unchanged.
-				float f = (100 * nLaius) / m_nLaiusEnne;
-				int nKõrgus= int.Parse(BoksKõrgus.Text);
-				nKõrgus = (int) (f * nKõrgus / 100);
-				
-				// The baseline is updated before the height is written. The height box then fires
-				// unfocused and just stores its own new baseline.
-				m_nLaiusEnne = int.Parse(BoksLaius.Text);
-				BoksKõrgus.Text = nKõrgus.ToString();
+				// The height keeps the proportion of the sizes held when the box was entered, not
+				// of the last keystroke. A zero width there throws and the catch leaves the height
+				// unchanged.
+				BoksKõrgus.Text = Convert.ToInt32((double) int.Parse(BoksLaius.Text) * m_nKõrgusEnne / m_nLaiusEnne).ToString();
 			} catch {}
 		}
 
 		private void BoksKõrgus_TextChanged(object sender, EventArgs e) {
 			if (! BoksKõrgus.Focused || BoksKõrgus.Text == "") { // kui koodist
-				try {
-					m_nKõrgusEnne = int.Parse(BoksKõrgus.Text);
-				} catch {} 
-			
 				return;
 			}
 
@@ -115,13 +105,7 @@ namespace EvtaRix.dialoog {
 			
 			try {
 				// Mirror of the width handler, with the roles of the two boxes swapped.
-				int nKõrgus = int.Parse(BoksKõrgus.Text);
-				float f = (100 * nKõrgus) / m_nKõrgusEnne;
-				int nLaius = int.Parse(BoksLaius.Text);
-				nLaius = (int) (f * nLaius / 100);
-
-				m_nKõrgusEnne = int.Parse(BoksKõrgus.Text);
-				BoksLaius.Text = nLaius.ToString();
+				BoksLaius.Text = Convert.ToInt32((double) int.Parse(BoksKõrgus.Text) * m_nLaiusEnne / m_nKõrgusEnne).ToString();
 			} catch {}
 		}
 
@@ -327,6 +311,7 @@ namespace EvtaRix.dialoog {
 			this.BoksKõrgus.Size = new System.Drawing.Size(60, 20);
 			this.BoksKõrgus.TabIndex = 4;
 			this.BoksKõrgus.TextChanged += new System.EventHandler(this.BoksKõrgus_TextChanged);
+			this.BoksKõrgus.Enter += new System.EventHandler(this.BoksSuurus_Enter);
 			// 
 			// Pealdis8
 			// 
@@ -353,6 +338,7 @@ namespace EvtaRix.dialoog {
 			this.BoksLaius.Size = new System.Drawing.Size(60, 20);
 			this.BoksLaius.TabIndex = 1;
 			this.BoksLaius.TextChanged += new System.EventHandler(this.BoksLaius_TextChanged);
+			this.BoksLaius.Enter += new System.EventHandler(this.BoksSuurus_Enter);
 			// 
 			// Pealdis6
 			// 
