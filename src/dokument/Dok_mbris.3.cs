@@ -67,6 +67,12 @@ namespace EvtaRix.dokument
                     // compares against i - 1.
                     i++;
 
+                    // A table advances i past its contained elements, as in the other passes.
+                    if (e.GetType() == typeof(ELTABEL))
+                    {
+                        ((ELTABEL)e).JoonistaKursor(hDC, ref i, -1, p, false, m_nSuum);
+                    }
+
                     // First pass: only objects wrapped behind the text are painted here, so text
                     // drawn in the next pass lands on top of them.
                     if (e.GetType() == typeof(ELPILT))
@@ -327,6 +333,12 @@ namespace EvtaRix.dokument
                         v = true;
                     }
                     i++;
+
+                    // A table advances i past its contained elements, as in the other passes.
+                    if (e.GetType() == typeof(ELTABEL))
+                    {
+                        ((ELTABEL)e).JoonistaKursor(hDC, ref i, -1, p, false, m_nSuum);
+                    }
 
                     if (e.GetType() == typeof(ELPILT))
                     {
