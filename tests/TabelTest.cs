@@ -125,6 +125,17 @@ namespace EvtaRix.Tests
                 d.KustutaRida();
             }
             Assert.Equal("\n", Apu.Tekst(d));
+
+            // Deleting a selection of a table and the text after it stops at the selection's end.
+            Apu.Kirjuta(d, "a");
+            d.LisaTabel(1, 1);
+            d.m_nKursor = 3;
+            d.m_nShiftKursor = 3;
+            Apu.Kirjuta(d, "bc");
+            d.m_nShiftKursor = 1;
+            d.m_nKursor = 4;
+            Apu.Klahv(d, Keys.Delete);
+            Assert.Equal("ac\n", Apu.Tekst(d));
             cRaam.Dispose();
         }
     }

@@ -395,8 +395,16 @@ namespace EvtaRix.dokument
 				// Each pass deletes at nAlates, because the following elements shift down into
 				// that index. Elements that cannot be deleted stay and then take later deletions
 				// in their place.
-				for (int nIndeks = nAlates; nIndeks < nKuni; nIndeks++)
+				// A table takes its cells' indices with it, so the count of removed indices is
+				// measured on each pass.
+				int nJäänud = nKuni - nAlates;
+				while (nJäänud > 0)
+				{
+					int nEnne = TooMaksKursor();
 					KustutaElement(nAlates);
+					int nKadunud = nEnne - TooMaksKursor();
+					nJäänud -= (nKadunud > 0 ? nKadunud : 1);
+				}
 				ReastaElemendid();
 				m_nKursor = nAlates;
 				m_nShiftKursor = m_nKursor;
