@@ -112,6 +112,11 @@ namespace EvtaRix.Tests
             Apu.Menüü(cRaam, "REDIGEERI", 8).PerformClick();
             Apu.Menüü(cRaam, "REDIGEERI", 3).PerformClick();
             Assert.Equal("\n", Apu.Tekst(d2));
+
+            // Text from another program ends its lines with \r\n, and each ends a paragraph.
+            Clipboard.SetText("x\r\ny");
+            Apu.Menüü(cRaam, "REDIGEERI", 5).PerformClick();
+            Assert.Equal("x\ny\n", Apu.Tekst(d2));
             cRaam.Dispose();
         }
 

@@ -258,7 +258,7 @@ namespace EvtaRix.dokument
             }
             else if (Clipboard.ContainsText())
             {
-                string sTekst = Clipboard.GetText();
+                string sTekst = Clipboard.GetText().Replace("\r\n", "\n");
                 KoopiaMiinus("Kleepimine");
                 KustutaValitudElemendid();
                 int n = m_nKursor;
