@@ -154,6 +154,16 @@ namespace EvtaRix.Tests
             Apu.Teated.Clear();
             Apu.Vajuta(cAsenda, "NuppAsendaKõik");
             Assert.Equal(new[] { "Midagi ei leidnud!" }, Apu.Teated);
+            Apu.Vajuta(cAsenda, "NuppLoobu");
+
+            // A shape before the text takes one place in the search, as in the document.
+            d.m_nKursor = 0;
+            d.m_nShiftKursor = 0;
+            d.LisaKujund(ELKUJUND.KTÜÜP.Ruut);
+            Apu.Menüü(cRaam, "REDIGEERI", 10).PerformClick();
+            Apu.Juhtija<TextBox>(cOtsi, "BoksOtsi").Text = "ja";
+            Apu.Vajuta(cOtsi, "NuppOtsiJärgmist");
+            Assert.Equal(new[] { 6, 8 }, new[] { Math.Min(d.m_nKursor, d.m_nShiftKursor), Math.Max(d.m_nKursor, d.m_nShiftKursor) });
             cRaam.Dispose();
         }
     }

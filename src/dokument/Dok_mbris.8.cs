@@ -49,6 +49,9 @@ namespace EvtaRix.dokument
 			        //Kui element on valem, siis asendusmärk lisada teksti
 			        else if (cElement.GetType() == typeof(ELVALEM)) 
 				        strTekst += ('\u0001'.ToString());
+			        //Kui element on kujund, pilt või joonis, siis asendusmärk lisada teksti
+			        else if (cElement.GetType() == typeof(ELKUJUND) || cElement.GetType() == typeof(ELPILT) || cElement.GetType() == typeof(ELJOONIS)) 
+				        strTekst += ('\u0001'.ToString());
 			        //Kui element on tabel, siis selle elementide täht lisada teksti
 			        else if (cElement.GetType() == typeof(ELTABEL)) 
 			        {
@@ -279,6 +282,9 @@ namespace EvtaRix.dokument
 				        strTekst += ('\u0001'.ToString());
 			        //Kui element on valem, siis asendusmärk lisada teksti
 			        else if (cElement.GetType() == typeof(ELVALEM)) 
+				        strTekst += ('\u0001'.ToString());
+			        //Kui element on kujund, pilt või joonis, siis asendusmärk lisada teksti
+			        else if (cElement.GetType() == typeof(ELKUJUND) || cElement.GetType() == typeof(ELPILT) || cElement.GetType() == typeof(ELJOONIS)) 
 				        strTekst += ('\u0001'.ToString());
 			        //Kui element on tabel, siis selle elementide täht lisada teksti
 			        else if (cElement.GetType() == typeof(ELTABEL)) 
@@ -571,6 +577,9 @@ namespace EvtaRix.dokument
 					{
                         this.Salvesta(m_strFailinimi);
 					}
+					//Kui salvestamine jäi tegemata, siis ei sulge
+					if (m_bMuudetud)
+						return true;
 				}
 			}
 
