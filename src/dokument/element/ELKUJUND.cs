@@ -403,6 +403,8 @@ namespace EvtaRix.dokument.element
             WIN32.SetWindowOrgEx(hDC, 0, 0, System.IntPtr.Zero);
             WIN32.SelectClipRgn(hDC, System.IntPtr.Zero);
             WIN32.SelectObject(hDC, hAknaRegioon);
+            WIN32.DeleteObject(hLõikeRegioon);
+            WIN32.DeleteObject(hLõigatudRegioon);
         }
 
 
