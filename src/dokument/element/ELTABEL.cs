@@ -568,7 +568,7 @@ namespace EvtaRix.dokument.element
 			for (int i = 0; i < m_arrLAHTER.Count; i++)
 			{
 				TBLAHTER l = (TBLAHTER) m_arrLAHTER[i].Clone(nSuum);
-				l.m_TABEL = this;
+				l.m_TABEL = p;
 				p.m_arrLAHTER.Add(l);
 			}
 			return obj;
