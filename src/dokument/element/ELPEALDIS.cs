@@ -89,7 +89,7 @@ namespace EvtaRix.dokument.element
 
         /// <summary>
         /// The rows must already be laid out: their summed height and widest row become the
-        /// content size.
+        /// content size, which is passed on unzoomed.
         /// </summary>
         public void AutoSuurus(int nSuum)
         {
@@ -100,7 +100,7 @@ namespace EvtaRix.dokument.element
                 if (s.Width < r.m_nLaius)
                     s.Width = r.m_nLaius;
             }
-            ArvutaSuurus(s.Width, s.Height);
+            ArvutaSuurus(s.Width * 100 / nSuum, s.Height * 100 / nSuum);
             ReastaElemendid(nSuum);
         }
 

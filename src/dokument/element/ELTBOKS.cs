@@ -476,7 +476,7 @@ namespace EvtaRix.dokument.element
                     s.Width = r.m_nLaius;
             }
 
-            ArvutaSuurus(s.Width, s.Height);
+            ArvutaSuurus(s.Width * 100 / nSuum, s.Height * 100 / nSuum);
         }
     }
 }

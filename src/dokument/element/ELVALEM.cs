@@ -788,7 +788,7 @@ public class ELVALEM : OBJEKT, ICloneable
 	/// </summary>
 	public void AutoSuurus(int nSuum)
 	{
-		ArvutaSuurus(m_cPlokk.Width, m_cPlokk.Height);
+		ArvutaSuurus(m_cPlokk.Width * 100 / nSuum, m_cPlokk.Height * 100 / nSuum);
 	}
 	
 	/// <summary>
