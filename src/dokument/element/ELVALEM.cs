@@ -132,6 +132,8 @@ public class ELVALEM : OBJEKT, ICloneable
 		WIN32.SetWindowOrgEx(hDC, 0, 0, IntPtr.Zero);
 		WIN32.SelectClipRgn(hDC, IntPtr.Zero);
 		WIN32.SelectObject(hDC, hAknaRegioon);
+		WIN32.DeleteObject(hLõigeRegioon);
+		WIN32.DeleteObject(hUutRegioon);
 	}
 
 	public void Säti(int nSuum)
