@@ -304,6 +304,10 @@ namespace EvtaRix.dokument.element
                             }
                         }
                     }
+                    else if (EL.GetType() == typeof(ELTABEL))
+                    {
+                        (EL as ELTABEL).TooMaksKursor(ref nElementLoendur);
+                    }
                 }
                 // Moves down to the next line. Behind-objects use the same line origins as the
                 // text drawn in pass 2.
@@ -678,6 +682,10 @@ namespace EvtaRix.dokument.element
                                 (EL as ELJOONIS).JoonistaLohistajad(hDC, new Rectangle(ptObjekt, EL.TooSuurus(nSuum)), hAknaRegioon);
                             }
                         }
+                    }
+                    else if (EL.GetType() == typeof(ELTABEL))
+                    {
+                        (EL as ELTABEL).TooMaksKursor(ref nElementLoendur);
                     }
                 }
                 ptÜlemine.Offset(0, RD.m_nKõrgus);
@@ -2384,9 +2392,8 @@ namespace EvtaRix.dokument.element
     
         /// <summary>
         /// Builds the text used for searching, in the same counter order as the elements. Enter is
-        /// '¶', tab is '\t', and each caption, text box, formula or table is a single '\x0001'
-        /// placeholder, so every element maps to exactly one character index. Pictures, shapes and
-        /// drawings add nothing, which shifts the later indices relative to the element counter.
+        /// '¶', tab is '\t', and each caption, text box, formula, picture, shape, drawing or table
+        /// is a single '\x0001' placeholder, so every element maps to exactly one character index.
         /// </summary>
         public void Otsi(ref string strJada)
         {
@@ -2417,6 +2424,10 @@ namespace EvtaRix.dokument.element
                         strJada += '\x0001'.ToString();
                     }
                     else if (EL.GetType() == typeof(ELVALEM))
+                    {
+                        strJada += '\x0001'.ToString();
+                    }
+                    else if (EL.GetType() == typeof(ELPILT) || EL.GetType() == typeof(ELKUJUND) || EL.GetType() == typeof(ELJOONIS))
                     {
                         strJada += '\x0001'.ToString();
                     }
