@@ -183,6 +183,10 @@ namespace EvtaRix.objekt
             // Old buttons are removed from the view before new ones are added. The new buttons
             // start unselected, so a relayout clears the selection.
             m_cVaade.Controls.Clear();
+            for (int i = 0; i < m_arrNupud.Length; i++) {
+                if (m_arrNupud[i] != null)
+                    m_arrNupud[i].Dispose();
+            }
 
             int y = m_nNuppVahe + 1;
             int nupuloend = 0;
