@@ -99,6 +99,7 @@ namespace EvtaRix.objekt
             // Kuvame listboksi real näidatava tekst
             e.DrawBackground();
             e.DrawFocusRectangle();
+            if (e.Index < 0) return;
             // Rows up to and including the hovered row get the highlight colour; SelectedIndex -1
             // leaves every row in the normal colour.
             if (e.Index <= m_cLoendBoks.SelectedIndex)
