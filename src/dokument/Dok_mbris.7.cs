@@ -216,8 +216,9 @@ namespace EvtaRix.dokument
         public void KleebiLõikelauast()
         {
             // Image is checked first, then text, then "MFU". Data offered in more than one format
-            // is therefore pasted as the first match.
-            if (Clipboard.ContainsImage())
+            // is therefore pasted as the first match. Mono reports an image for any text that
+            // another X program offers, so the image itself is asked for.
+            if (Clipboard.GetImage() != null)
             {
                 Bitmap bmKU = (Bitmap)Clipboard.GetImage();
                 KoopiaMiinus("Kleepimine");
