@@ -297,7 +297,7 @@ namespace EvtaRix.boks.graafika
                 if (e.GetType() == typeof(JELJOON))
                 {
                     JELJOON j = e as JELJOON;
-                    (e as JELJOON).m_pt1.X += nxMuutus;
+                    j.m_pt1.X += nxMuutus;
                     j.m_pt1.Y += nyMuutus;
                     j.m_pt2.X += nxMuutus;
                     j.m_pt2.Y += nyMuutus;
@@ -305,7 +305,7 @@ namespace EvtaRix.boks.graafika
                 else if (e.GetType() == typeof(JELKOLMNURK))
                 {
                     JELKOLMNURK f = e as JELKOLMNURK;
-                    (e as JELKOLMNURK).m_pt1.X += nxMuutus;
+                    f.m_pt1.X += nxMuutus;
                     f.m_pt1.Y += nyMuutus;
                     f.m_pt2.X += nxMuutus;
                     f.m_pt2.Y += nyMuutus;
@@ -315,37 +315,37 @@ namespace EvtaRix.boks.graafika
                 else if (e.GetType() == typeof(JELPEALDIS))
                 {
                     JELPEALDIS g = e as JELPEALDIS;
-                    (e as JELPEALDIS).m_pt.X += nxMuutus;
+                    g.m_pt.X += nxMuutus;
                     g.m_pt.Y += nyMuutus;
                 }
                 else if (e.GetType() == typeof(JELPILT))
                 {
                     JELPILT h = e as JELPILT;
-                    (e as JELPILT).m_pt.X += nxMuutus;
+                    h.m_pt.X += nxMuutus;
                     h.m_pt.Y += nyMuutus;
                 }
                 else if (e.GetType() == typeof(JELPUNKT))
                 {
                     JELPUNKT l = e as JELPUNKT;
-                    (e as JELPUNKT).m_pt.X += nxMuutus;
+                    l.m_pt.X += nxMuutus;
                     l.m_pt.Y += nyMuutus;
                 }
                 else if (e.GetType() == typeof(JELRING))
                 {
                     JELRING m = e as JELRING;
-                    (e as JELRING).m_pt.X += nxMuutus;
+                    m.m_pt.X += nxMuutus;
                     m.m_pt.Y += nyMuutus;
                 }
                 else if (e.GetType() == typeof(JELRISTKÜLIK))
                 {
                     JELRISTKÜLIK n = e as JELRISTKÜLIK;
-                    (e as JELRISTKÜLIK).m_pt.X += nxMuutus;
+                    n.m_pt.X += nxMuutus;
                     n.m_pt.Y += nyMuutus;
                 }
                 else if (e.GetType() == typeof(JELROMB))
                 {
                     JELROMB o = e as JELROMB;
-                    (e as JELROMB).m_pt1.X += nxMuutus;
+                    o.m_pt1.X += nxMuutus;
                     o.m_pt1.Y += nyMuutus;
                     o.m_pt2.X += nxMuutus;
                     o.m_pt2.Y += nyMuutus;
@@ -357,13 +357,13 @@ namespace EvtaRix.boks.graafika
                 else if (e.GetType() == typeof(JELRUUT))
                 {
                     JELRUUT p = e as JELRUUT;
-                    (e as JELRUUT).m_pt.X += nxMuutus;
+                    p.m_pt.X += nxMuutus;
                     p.m_pt.Y += nyMuutus;
                 }
                 else if (e.GetType() == typeof(JELRÖÖPKÜLIK))
                 {
                     JELRÖÖPKÜLIK q = e as JELRÖÖPKÜLIK;
-                    (e as JELRÖÖPKÜLIK).m_pt1.X += nxMuutus;
+                    q.m_pt1.X += nxMuutus;
                     q.m_pt1.Y += nyMuutus;
                     q.m_pt2.X += nxMuutus;
                     q.m_pt2.Y += nyMuutus;
@@ -375,7 +375,7 @@ namespace EvtaRix.boks.graafika
                 else if (e.GetType() == typeof(JELTRAPETS))
                 {
                     JELTRAPETS r = e as JELTRAPETS;
-                    (e as JELTRAPETS).m_pt1.X += nxMuutus;
+                    r.m_pt1.X += nxMuutus;
                     r.m_pt1.Y += nyMuutus;
                     r.m_pt2.X += nxMuutus;
                     r.m_pt2.Y += nyMuutus;
@@ -1944,7 +1944,7 @@ namespace EvtaRix.boks.graafika
                     if (el.GetType() == typeof(JELJOON))
                     {
                         JELJOON j = el as JELJOON;
-                        (el as JELJOON).m_pt1.X += nxMuutus;
+                        j.m_pt1.X += nxMuutus;
                         j.m_pt1.Y += nyMuutus;
                         j.m_pt2.X += nxMuutus;
                         j.m_pt2.Y += nyMuutus;
@@ -1952,7 +1952,7 @@ namespace EvtaRix.boks.graafika
                     else if (el.GetType() == typeof(JELKOLMNURK))
                     {
                         JELKOLMNURK k = el as JELKOLMNURK;
-                        (el as JELKOLMNURK).m_pt1.X += nxMuutus;
+                        k.m_pt1.X += nxMuutus;
                         k.m_pt1.Y += nyMuutus;
                         k.m_pt2.X += nxMuutus;
                         k.m_pt2.Y += nyMuutus;
@@ -1962,37 +1962,37 @@ namespace EvtaRix.boks.graafika
                     else if (el.GetType() == typeof(JELPEALDIS))
                     {
                         JELPEALDIS l = el as JELPEALDIS;
-                        (el as JELPEALDIS).m_pt.X += nxMuutus;
+                        l.m_pt.X += nxMuutus;
                         l.m_pt.Y += nyMuutus;
                     }
                     else if (el.GetType() == typeof(JELPILT))
                     {
                         JELPILT m = el as JELPILT;
-                        (el as JELPILT).m_pt.X += nxMuutus;
+                        m.m_pt.X += nxMuutus;
                         m.m_pt.Y += nyMuutus;
                     }
                     else if (el.GetType() == typeof(JELPUNKT))
                     {
                         JELPUNKT n = el as JELPUNKT;
-                        (el as JELPUNKT).m_pt.X += nxMuutus;
+                        n.m_pt.X += nxMuutus;
                         n.m_pt.Y += nyMuutus;
                     }
                     else if (el.GetType() == typeof(JELRING))
                     {
                         JELRING o = el as JELRING;
-                        (el as JELRING).m_pt.X += nxMuutus;
+                        o.m_pt.X += nxMuutus;
                         o.m_pt.Y += nyMuutus;
                     }
                     else if (el.GetType() == typeof(JELRISTKÜLIK))
                     {
                         JELRISTKÜLIK p = el as JELRISTKÜLIK;
-                        (el as JELRISTKÜLIK).m_pt.X += nxMuutus;
+                        p.m_pt.X += nxMuutus;
                         p.m_pt.Y += nyMuutus;
                     }
                     else if (el.GetType() == typeof(JELROMB))
                     {
                         JELROMB q = el as JELROMB;
-                        (el as JELROMB).m_pt1.X += nxMuutus;
+                        q.m_pt1.X += nxMuutus;
                         q.m_pt1.Y += nyMuutus;
                         q.m_pt2.X += nxMuutus;
                         q.m_pt2.Y += nyMuutus;
@@ -2004,13 +2004,13 @@ namespace EvtaRix.boks.graafika
                     else if (el.GetType() == typeof(JELRUUT))
                     {
                         JELRUUT r = el as JELRUUT;
-                        (el as JELRUUT).m_pt.X += nxMuutus;
+                        r.m_pt.X += nxMuutus;
                         r.m_pt.Y += nyMuutus;
                     }
                     else if (el.GetType() == typeof(JELRÖÖPKÜLIK))
                     {
                         JELRÖÖPKÜLIK r = el as JELRÖÖPKÜLIK;
-                        (el as JELRÖÖPKÜLIK).m_pt1.X += nxMuutus;
+                        r.m_pt1.X += nxMuutus;
                         r.m_pt1.Y += nyMuutus;
                         r.m_pt2.X += nxMuutus;
                         r.m_pt2.Y += nyMuutus;
@@ -2022,7 +2022,7 @@ namespace EvtaRix.boks.graafika
                     else if (el.GetType() == typeof(JELTRAPETS))
                     {
                         JELTRAPETS r = el as JELTRAPETS;
-                        (el as JELTRAPETS).m_pt1.X += nxMuutus;
+                        r.m_pt1.X += nxMuutus;
                         r.m_pt1.Y += nyMuutus;
                         r.m_pt2.X += nxMuutus;
                         r.m_pt2.Y += nyMuutus;
