@@ -89,7 +89,7 @@ namespace EvtaRix.dokument.element
                 JELEMENT o = m_arrELEMENT[i];
                 if( o.GetType( ) == typeof( JELJOON ) )
                 {
-                    JELJOON el8 = (JELJOON)o  as JELJOON;
+                    JELJOON el8 = o as JELJOON;
                     // Stored coordinates are at 100 percent zoom; multiplying before dividing
                     // keeps precision, e.g. 37 at zoom 150 gives 5550 / 100 = 55.
                     Point pt1 = new Point( el8.m_pt1.X * nSuum / 100, el8.m_pt1.Y * nSuum / 100 );
@@ -112,7 +112,7 @@ namespace EvtaRix.dokument.element
                 }
                 else if( o.GetType( ) == typeof( JELKOLMNURK ) )
                 {
-                    JELKOLMNURK el2 = (JELKOLMNURK)o as JELKOLMNURK;
+                    JELKOLMNURK el2 = o as JELKOLMNURK;
                     Point pt1 = new Point( el2.m_pt1.X * nSuum / 100, el2.m_pt1.Y * nSuum / 100 );
                     Point pt2 = new Point( el2.m_pt2.X * nSuum / 100, el2.m_pt2.Y * nSuum / 100 );
                     Point pt3 = new Point( el2.m_pt3.X * nSuum / 100, el2.m_pt3.Y * nSuum / 100 );
@@ -134,7 +134,7 @@ namespace EvtaRix.dokument.element
                 }
                 else if( o.GetType( ) == typeof( JELPEALDIS ) )
                 {
-                    JELPEALDIS el3 = (JELPEALDIS)o as JELPEALDIS;
+                    JELPEALDIS el3 = o as JELPEALDIS;
                     Point pt = new Point( el3.m_pt.X * nSuum / 100, el3.m_pt.Y * nSuum / 100 );
                     Color cl = el3.m_cl;
 
@@ -159,7 +159,7 @@ namespace EvtaRix.dokument.element
                 }
                 else if( o.GetType( ) == typeof( JELPILT ) )
                 {
-                    JELPILT el4 = (JELPILT)o as JELPILT;
+                    JELPILT el4 = o as JELPILT;
                     Point pt = new Point( el4.m_pt.X * nSuum / 100, el4.m_pt.Y * nSuum / 100 );
 
                     Int32 nLaius = (el4.m_nLaius * nSuum / 100);
@@ -192,7 +192,7 @@ namespace EvtaRix.dokument.element
                 }
                 else if( o.GetType( ) == typeof( JELPUNKT ) )
                 {
-                    JELPUNKT el5 = (JELPUNKT)o as JELPUNKT;
+                    JELPUNKT el5 = o as JELPUNKT;
                     Point pt = new Point( el5.m_pt.X * nSuum / 100, el5.m_pt.Y * nSuum / 100 );
                     Color cl = el5.m_cl;
 
@@ -221,7 +221,7 @@ namespace EvtaRix.dokument.element
                 }
                 else if( o.GetType( ) == typeof( JELRING ) )
                 {
-                    JELRING el6 = (JELRING)o as JELRING;
+                    JELRING el6 = o as JELRING;
                     Point pt = new Point( el6.m_pt.X * nSuum / 100, el6.m_pt.Y * nSuum / 100 );
                     Color cl = el6.m_cl;
 
@@ -239,7 +239,7 @@ namespace EvtaRix.dokument.element
                 }
                 else if( o.GetType( ) == typeof( JELRISTKÜLIK ) )
                 {
-                    JELRISTKÜLIK el7 = (JELRISTKÜLIK)o as JELRISTKÜLIK;
+                    JELRISTKÜLIK el7 = o as JELRISTKÜLIK;
                     Point pt = new Point( el7.m_pt.X * nSuum / 100, el7.m_pt.Y * nSuum / 100 );
                     Color cl = el7.m_cl;
 
@@ -257,7 +257,7 @@ namespace EvtaRix.dokument.element
                 }
                 else if( o.GetType( ) == typeof( JELROMB ) )
                 {
-                    JELROMB el9 = (JELROMB)o as JELROMB;
+                    JELROMB el9 = o as JELROMB;
                     Point pt1 = new Point( el9.m_pt1.X * nSuum / 100, el9.m_pt1.Y * nSuum / 100 );
                     Point pt2 = new Point( el9.m_pt2.X * nSuum / 100, el9.m_pt2.Y * nSuum / 100 );
                     Point pt3 = new Point( el9.m_pt3.X * nSuum / 100, el9.m_pt3.Y * nSuum / 100 );
@@ -279,7 +279,7 @@ namespace EvtaRix.dokument.element
                 }
                 else if( o.GetType( ) == typeof( JELRUUT ) )
                 {
-                    JELRUUT el10 = (JELRUUT)o as JELRUUT;
+                    JELRUUT el10 = o as JELRUUT;
                     Point pt = new Point( el10.m_pt.X * nSuum / 100, el10.m_pt.Y * nSuum / 100 );
                     Color cl = el10.m_cl;
 
@@ -298,7 +298,7 @@ namespace EvtaRix.dokument.element
                 }
                 else if( o.GetType( ) == typeof( JELRÖÖPKÜLIK ) )
                 {
-                    JELRÖÖPKÜLIK el11 = (JELRÖÖPKÜLIK)o as JELRÖÖPKÜLIK;
+                    JELRÖÖPKÜLIK el11 = o as JELRÖÖPKÜLIK;
                     Point pt1 = new Point( el11.m_pt1.X * nSuum / 100, el11.m_pt1.Y * nSuum / 100 );
                     Point pt2 = new Point( el11.m_pt2.X * nSuum / 100, el11.m_pt2.Y * nSuum / 100 );
                     Point pt3 = new Point( el11.m_pt3.X * nSuum / 100, el11.m_pt3.Y * nSuum / 100 );
@@ -320,7 +320,7 @@ namespace EvtaRix.dokument.element
                 }
                 else if( o.GetType( ) == typeof( JELTRAPETS ) )
                 {
-                    JELTRAPETS el12 = (JELTRAPETS)o as JELTRAPETS;
+                    JELTRAPETS el12 = o as JELTRAPETS;
                     Point pt1 = new Point( el12.m_pt1.X * nSuum / 100, el12.m_pt1.Y * nSuum / 100 );
                     Point pt2 = new Point( el12.m_pt2.X * nSuum / 100, el12.m_pt2.Y * nSuum / 100 );
                     Point pt3 = new Point( el12.m_pt3.X * nSuum / 100, el12.m_pt3.Y * nSuum / 100 );
@@ -608,67 +608,67 @@ namespace EvtaRix.dokument.element
                 JELEMENT o = m_arrELEMENT[i];
                 if( o.GetType( ) == typeof( JELJOON ) )
                 {
-                    JELJOON el8 = (JELJOON)o as JELJOON;
+                    JELJOON el8 = o as JELJOON;
                     str = str + ((Int32)1).ToString( ) + ERA.g_strN +
                         el8.TooSisu( ) + ERA.g_strEL;
                 }
                 else if( o.GetType( ) == typeof( JELRING ) )
                 {
-                    JELRING el6 = (JELRING)o as JELRING;
+                    JELRING el6 = o as JELRING;
                     str = str + ( (Int32)2 ).ToString( ) + ERA.g_strN +
                         el6.TooSisu( ) + ERA.g_strEL;
                 }
                 else if( o.GetType( ) == typeof( JELRUUT ) )
                 {
-                    JELRUUT el10 = (JELRUUT)o as JELRUUT;
+                    JELRUUT el10 = o as JELRUUT;
                     str = str + ( (Int32)3 ).ToString( ) + ERA.g_strN +
                         el10.TooSisu( ) + ERA.g_strEL;
                 }
                 else if( o.GetType( ) == typeof( JELKOLMNURK ) )
                 {
-                    JELKOLMNURK el2 = (JELKOLMNURK)o as JELKOLMNURK;
+                    JELKOLMNURK el2 = o as JELKOLMNURK;
                     str = str + ( (Int32)4 ).ToString( ) + ERA.g_strN +
                         el2.TooSisu( ) + ERA.g_strEL;
                 }
                 else if( o.GetType( ) == typeof( JELPUNKT ) )
                 {
-                    JELPUNKT el5 = (JELPUNKT)o as JELPUNKT;
+                    JELPUNKT el5 = o as JELPUNKT;
                     str = str + ( (Int32)5 ).ToString( ) + ERA.g_strN +
                         el5.TooSisu( ) + ERA.g_strEL;
                 }
                 else if( o.GetType( ) == typeof( JELPEALDIS ) )
                 {
-                    JELPEALDIS el3 = (JELPEALDIS)o as JELPEALDIS;
+                    JELPEALDIS el3 = o as JELPEALDIS;
                     str = str + ( (Int32)6 ).ToString( ) + ERA.g_strN +
                         el3.TooSisu( ) + ERA.g_strEL;
                 }
                 else if( o.GetType( ) == typeof( JELRÖÖPKÜLIK ) )
                 {
-                    JELRÖÖPKÜLIK el4 = (JELRÖÖPKÜLIK)o as JELRÖÖPKÜLIK;
+                    JELRÖÖPKÜLIK el4 = o as JELRÖÖPKÜLIK;
                     str = str + ( (Int32)7 ).ToString( ) + ERA.g_strN +
                         el4.TooSisu( ) + ERA.g_strEL;
                 }
                 else if( o.GetType( ) == typeof( JELRISTKÜLIK ) )
                 {
-                    JELRISTKÜLIK el7 = (JELRISTKÜLIK)o as JELRISTKÜLIK;
+                    JELRISTKÜLIK el7 = o as JELRISTKÜLIK;
                     str = str + ( (Int32)8 ).ToString( ) + ERA.g_strN +
                         el7.TooSisu( ) + ERA.g_strEL;
                 }
                 else if( o.GetType( ) == typeof( JELROMB ) )
                 {
-                    JELROMB el9 = (JELROMB)o as JELROMB;
+                    JELROMB el9 = o as JELROMB;
                     str = str + ( (Int32)9 ).ToString( ) + ERA.g_strN +
                         el9.TooSisu( ) + ERA.g_strEL;
                 }
                 else if( o.GetType( ) == typeof( JELTRAPETS ) )
                 {
-                    JELTRAPETS el11 = (JELTRAPETS)o as JELTRAPETS;
+                    JELTRAPETS el11 = o as JELTRAPETS;
                     str = str + ( (Int32)10 ).ToString( ) + ERA.g_strN +
                         el11.TooSisu( ) + ERA.g_strEL;
                 }
                 else if( o.GetType( ) == typeof( JELPILT ) )
                 {
-                    JELPILT el12 = (JELPILT)o as JELPILT;
+                    JELPILT el12 = o as JELPILT;
                     str = str + ( (Int32)11 ).ToString( ) + ERA.g_strN +
                         el12.TooSisu( ) + ERA.g_strEL;
                 }
@@ -687,7 +687,7 @@ namespace EvtaRix.dokument.element
                 JELEMENT o = m_arrELEMENT[i];
                 if( o.GetType( ) == typeof( JELJOON ) )
                 {
-                    JELJOON el8 = (JELJOON)o as JELJOON;
+                    JELJOON el8 = o as JELJOON;
                     // Thickness is added as a margin to each corner so thick strokes are not cut
                     // at the edge.
                     if( size.Width < el8.m_pt1.X + el8.m_nPaksus ) size.Width = el8.m_pt1.X + el8.m_nPaksus;
@@ -697,7 +697,7 @@ namespace EvtaRix.dokument.element
                 }
                 else if( o.GetType( ) == typeof( JELRING ) )
                 {
-                    JELRING el6 = (JELRING)o as JELRING;
+                    JELRING el6 = o as JELRING;
                     // The right and bottom edge of a ring is centre plus radius plus thickness,
                     // e.g. centre 50, radius 20, thickness 2 gives 72.
                     if( size.Width < el6.m_pt.X + el6.m_nRaadius + el6.m_nPaksus ) size.Width = el6.m_pt.X + el6.m_nRaadius + el6.m_nPaksus;
@@ -705,13 +705,13 @@ namespace EvtaRix.dokument.element
                 }
                 else if( o.GetType( ) == typeof( JELRUUT ) )
                 {
-                    JELRUUT el10 = (JELRUUT)o as JELRUUT;
+                    JELRUUT el10 = o as JELRUUT;
                     if( size.Width < el10.m_pt.X + el10.m_nServ + el10.m_nPaksus ) size.Width = el10.m_pt.X + el10.m_nServ + el10.m_nPaksus;
                     if( size.Height < el10.m_pt.Y + el10.m_nServ + el10.m_nPaksus ) size.Height = el10.m_pt.Y + el10.m_nServ + el10.m_nPaksus;
                 }
                 else if( o.GetType( ) == typeof( JELKOLMNURK ) )
                 {
-                    JELKOLMNURK el2 = (JELKOLMNURK)o as JELKOLMNURK;
+                    JELKOLMNURK el2 = o as JELKOLMNURK;
                     if( size.Width < el2.m_pt1.X + el2.m_nPaksus ) size.Width = el2.m_pt1.X + el2.m_nPaksus;
                     if( size.Height < el2.m_pt1.Y + el2.m_nPaksus ) size.Height = el2.m_pt1.Y + el2.m_nPaksus;
                     if( size.Width < el2.m_pt2.X + el2.m_nPaksus ) size.Width = el2.m_pt2.X + el2.m_nPaksus;
@@ -721,19 +721,19 @@ namespace EvtaRix.dokument.element
                 }
                 else if( o.GetType( ) == typeof( JELPUNKT ) )
                 {
-                    JELPUNKT el5 = (JELPUNKT)o as JELPUNKT;
+                    JELPUNKT el5 = o as JELPUNKT;
                     if( size.Width < el5.m_pt.X + el5.m_nPaksus ) size.Width = el5.m_pt.X + el5.m_nPaksus;
                     if( size.Height < el5.m_pt.Y + el5.m_nPaksus ) size.Height = el5.m_pt.Y + el5.m_nPaksus;
                 }
                 else if( o.GetType( ) == typeof( JELPEALDIS ) )
                 {
-                    JELPEALDIS el3 = (JELPEALDIS)o as JELPEALDIS;
+                    JELPEALDIS el3 = o as JELPEALDIS;
                     if( size.Width < el3.m_pt.X + el3.m_nLaius ) size.Width = el3.m_pt.X + el3.m_nLaius;
                     if( size.Height < el3.m_pt.Y + el3.m_nKõrgus ) size.Height = el3.m_pt.Y + el3.m_nKõrgus;
                 }
                 else if( o.GetType( ) == typeof( JELRÖÖPKÜLIK ) )
                 {
-                    JELRÖÖPKÜLIK el4 = (JELRÖÖPKÜLIK)o as JELRÖÖPKÜLIK;
+                    JELRÖÖPKÜLIK el4 = o as JELRÖÖPKÜLIK;
                     if( size.Width < el4.m_pt1.X + el4.m_nPaksus ) size.Width = el4.m_pt1.X + el4.m_nPaksus;
                     if( size.Height < el4.m_pt1.Y + el4.m_nPaksus ) size.Height = el4.m_pt1.Y + el4.m_nPaksus;
                     if( size.Width < el4.m_pt2.X + el4.m_nPaksus ) size.Width = el4.m_pt2.X + el4.m_nPaksus;
@@ -745,13 +745,13 @@ namespace EvtaRix.dokument.element
                 }
                 else if( o.GetType( ) == typeof( JELRISTKÜLIK ) )
                 {
-                    JELRISTKÜLIK el7 = (JELRISTKÜLIK)o as JELRISTKÜLIK;
+                    JELRISTKÜLIK el7 = o as JELRISTKÜLIK;
                     if( size.Width < el7.m_pt.X + el7.m_nLaius ) size.Width = el7.m_pt.X + el7.m_nLaius;
                     if( size.Height < el7.m_pt.Y + el7.m_nKõrgus ) size.Height = el7.m_pt.Y + el7.m_nKõrgus;
                 }
                 else if( o.GetType( ) == typeof( JELROMB ) )
                 {
-                    JELROMB el9 = (JELROMB)o as JELROMB;
+                    JELROMB el9 = o as JELROMB;
                     if( size.Width < el9.m_pt1.X + el9.m_nPaksus ) size.Width = el9.m_pt1.X + el9.m_nPaksus;
                     if( size.Height < el9.m_pt1.Y + el9.m_nPaksus ) size.Height = el9.m_pt1.Y + el9.m_nPaksus;
                     if( size.Width < el9.m_pt2.X + el9.m_nPaksus ) size.Width = el9.m_pt2.X + el9.m_nPaksus;
@@ -763,7 +763,7 @@ namespace EvtaRix.dokument.element
                 }
                 else if( o.GetType( ) == typeof( JELTRAPETS ) )
                 {
-                    JELTRAPETS el11 = (JELTRAPETS)((JELTRAPETS)o as JELTRAPETS).Clone( );
+                    JELTRAPETS el11 = (JELTRAPETS)(o as JELTRAPETS).Clone( );
                     if( size.Width < el11.m_pt1.X + el11.m_nPaksus ) size.Width = el11.m_pt1.X + el11.m_nPaksus;
                     if( size.Height < el11.m_pt1.Y + el11.m_nPaksus ) size.Height = el11.m_pt1.Y + el11.m_nPaksus;
                     if( size.Width < el11.m_pt2.X + el11.m_nPaksus ) size.Width = el11.m_pt2.X + el11.m_nPaksus;
@@ -775,7 +775,7 @@ namespace EvtaRix.dokument.element
                 }
                 else if( o.GetType( ) == typeof( JELPILT ) )
                 {
-                    JELPILT el12 = (JELPILT)o as JELPILT;
+                    JELPILT el12 = o as JELPILT;
                     if( size.Width < el12.m_pt.X + el12.m_nLaius ) size.Width = el12.m_pt.X + el12.m_nLaius;
                     if( size.Height < el12.m_pt.Y + el12.m_nKõrgus ) size.Height = el12.m_pt.Y + el12.m_nKõrgus;
                 }
