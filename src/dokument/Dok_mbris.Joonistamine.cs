@@ -70,7 +70,7 @@ namespace EvtaRix.dokument
                     // A table advances i past its contained elements, as in the other passes.
                     if (e.GetType() == typeof(ELTABEL))
                     {
-                        ((ELTABEL)e).JoonistaKursor(hDC, ref i, -1, p, false, m_nSuum);
+                        ((ELTABEL)e).TooMaksKursor(ref i);
                     }
 
                     // First pass: only objects wrapped behind the text are painted here, so text
@@ -337,7 +337,7 @@ namespace EvtaRix.dokument
                     // A table advances i past its contained elements, as in the other passes.
                     if (e.GetType() == typeof(ELTABEL))
                     {
-                        ((ELTABEL)e).JoonistaKursor(hDC, ref i, -1, p, false, m_nSuum);
+                        ((ELTABEL)e).TooMaksKursor(ref i);
                     }
 
                     if (e.GetType() == typeof(ELPILT))
