@@ -398,12 +398,13 @@ namespace EvtaRix.dokument
 				// A table takes its cells' indices with it, so the count of removed indices is
 				// measured on each pass.
 				int nJäänud = nKuni - nAlates;
+				int nMaks = TooMaksKursor();
 				while (nJäänud > 0)
 				{
-					int nEnne = TooMaksKursor();
 					KustutaElement(nAlates);
-					int nKadunud = nEnne - TooMaksKursor();
-					nJäänud -= (nKadunud > 0 ? nKadunud : 1);
+					int nUusMaks = TooMaksKursor();
+					nJäänud -= (nMaks > nUusMaks ? nMaks - nUusMaks : 1);
+					nMaks = nUusMaks;
 				}
 				ReastaElemendid();
 				m_nKursor = nAlates;
