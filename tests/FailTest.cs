@@ -56,6 +56,18 @@ namespace EvtaRix.Tests
             // Saving what was opened writes the same file again.
             Assert.Equal(strSisu, Salvesta(cRaam, d2, strFail));
             File.Delete(strFail);
+
+            // The table as the 99998th element: its cells' elements go on from 00000 after 99999
+            // and are read back.
+            ELTABEL t = d.m_arrPARAGRAAF.SelectMany(p => p.m_arrELEMENT).OfType<ELTABEL>().First();
+            string strTabel = t.TooSisu();
+            int nIndeks = 99999;
+            t.Salvesta(ref strTabel, ref nIndeks, "99998");
+            ELTABEL t2 = new ELTABEL(1, 1, 500, 100);
+            t2.Ava(strTabel, t2.SätiSisust(strTabel), 100, "99998");
+            Assert.Equal(2, t2.m_arrLAHTER.Count);
+            Assert.Equal('t', ((ELMÄRK)t2.m_arrLAHTER[0].m_arrPARAGRAAF[0].m_arrELEMENT[0]).m_sMärk);
+            Assert.IsType<ELENTER>(t2.m_arrLAHTER[1].m_arrPARAGRAAF[0].m_arrELEMENT[0]);
             cRaam.Dispose();
         }
 

@@ -599,7 +599,8 @@ namespace EvtaRix.dokument
 
             // Serial numbers are document-wide and shared with nested table elements through the
             // ref argument, so open tags and close tags pair up. They are padded to 5 digits, e.g.
-            // 42 becomes "00042".
+            // 42 becomes "00042", and go on from "00000" after "99999": a tag pairs with the next
+            // close tag of its number.
             int nJärjekorrNumber = 1;
             string strText = "";
 
@@ -613,7 +614,7 @@ namespace EvtaRix.dokument
                 {
                     ELEMENT cElement = cPeatükk.m_arrELEMENT[j];
 
-                    string strNumber = new String('0', 5 - nJärjekorrNumber.ToString().Length) + nJärjekorrNumber.ToString();
+                    string strNumber = (nJärjekorrNumber % 100000).ToString("00000");
                     strText += ERA.g_strELAL;
                     strText += strNumber;
 

@@ -144,7 +144,8 @@ namespace EvtaRix.boks.tekst
         {
           // leia vabad kohad ridades
           int nVabadeKohtadeArv = 0;
-          // A row with free space but no spaces or tabs would divide by zero below.
+          // A row with free space but no spaces or tabs is left as it is: the division below runs
+          // only for a space or tab.
           for (int i = e1; i <= e2; i++)
           {
             TELEMENT elm = m_arrELEMENT[i];

@@ -2511,8 +2511,8 @@ namespace EvtaRix.dokument.element
                     ELEMENT EL = PAR.m_arrELEMENT[j];
     
                     // The element index is zero-padded to 5 digits, so the reader can slice fixed
-                    // widths. Indices of 100000 or more would not fit that width.
-                    string strElementIndeks = new string('0', 5 - nElementIndeks.ToString().Length) + nElementIndeks.ToString();
+                    // widths. Indices of 100000 or more go on from "00000".
+                    string strElementIndeks = (nElementIndeks % 100000).ToString("00000");
                     strSisu += ERA.g_strELAL;
                     strSisu += strElementIndeks;
                     int n = EL.m_nEsiletõst ;
